@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public static class ResourcesUtility {
+    /// <summary>
+    /// MeshFilter gets special handling because the asset to unload is the mesh, not the component.
+    /// </summary>
+    public static void Unload<T>(GameObject obj) where T : Component {
+        System.Type type = typeof(T);
+        if (type.Equals(typeof(MeshFilter))) {
+            UnloadMeshes(obj);
+        }
+        else {
+            UnloadT<T>(obj);
+        }
+    }
+
+    /// <summary>
+    /// Unloads every component of type T on obj and its active children.
+    /// </summary>
+    private static void UnloadT<T>(GameObject obj) where T : Component {
+        T[] foo = obj.GetComponentsInChildren<T>();
+        for (int i = 0; i < foo.Length; i++) {
+            Resources.UnloadAsset(foo[i]);
+        }
+    }
+
+    private static void UnloadMeshes(GameObject obj) {
+        MeshFilter[] foo = obj.GetComponentsInChildren<MeshFilter>();
+        for (int i = 0; i < foo.Length; i++) {
+            Mesh mesh = foo[i].sharedMesh;
+            if (mesh != null) {
+                Resources.UnloadAsset(mesh);
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class UIDragPanelFixController : MonoBehaviour {
+	
+	private void Start()
+	{
+		// On non-iPad screens the clip width is forced to 1024. Height and offset keep their set
+		// values.
+		if(!Utilities.IsIpad())
+		{
+			UIPanel scrollingPanel = GetComponent<UIPanel>();
+			Vector4 temp = scrollingPanel.baseClipRegion;
+			temp.z = 1024;
+			scrollingPanel.baseClipRegion = temp;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// This holds the vehicle element prefab id.
+/// </summary>
+[System.Serializable]
+public class VehicleElementData {
+	
+	/// <summary>
+	/// The vehicle element ID.
+	/// </summary>
+	public string vehicleElementID;
+}
