@@ -1,0 +1,10 @@
+/// <summary>
+/// Camera placements used by CameraController.
+/// </summary>
+public enum CameraMode {
+	CarCloseUp,
+	CarCloseUpLarge,
+	CarCloseUpLargeDecoration,
+	CarFollowing,
+	CarFollowingFixedZ
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker: mesh combining skips this object.
+/// </summary>
+public class DontCombineController : MonoBehaviour {
+}

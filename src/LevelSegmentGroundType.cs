@@ -1,0 +1,5 @@
+/// <summary>
+/// Ground kind of a level segment.
+/// </summary>
+public enum LevelSegmentGroundType {
+}

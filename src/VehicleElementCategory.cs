@@ -1,0 +1,9 @@
+/// <summary>
+/// Legacy part library categories, in build order.
+/// </summary>
+public enum VehicleElementCategory {
+	Bottom,
+	Wheel,
+	Front,
+	Back
+}

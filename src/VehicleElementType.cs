@@ -1,0 +1,9 @@
+/// <summary>
+/// Legacy vehicle element slots.
+/// </summary>
+public enum VehicleElementType {
+	Bottom,
+	Wheels,
+	Front,
+	Back
+}
