@@ -30,6 +30,7 @@ public class Player
 {
 	const float FrameTime = 1f / 30f;
 	readonly HashSet<AudioSource> playing = new HashSet<AudioSource>();
+	readonly HashSet<UIWidget> hidden = new HashSet<UIWidget>();
 	string shown = "";
 
 	public bool Do(string line)
@@ -121,9 +122,12 @@ public class Player
 		}
 	}
 
-	// Prints the panel now shown and each sound that starts.
+	// Prints the panel now shown, each widget that is switched on and each sound that starts.
 	void Show()
 	{
+		foreach (UIWidget widget in UnityEngine.Object.FindObjectsOfType<UIWidget>()) if (hidden.Remove(widget)) Console.WriteLine("[shown] " + widget.name);
+		foreach (GameObject go in Engine.SceneObjects()) foreach (UIWidget widget in go.GetComponents<UIWidget>()) if (!widget.enabled) hidden.Add(widget);
+		hidden.RemoveWhere(w => w == null);
 		string panel = UIManager.Instance != null && UIManager.Instance.CurrentPanel != null ? UIManager.Instance.CurrentPanel.name : "";
 		if (panel != shown && panel != "") Console.WriteLine("[panel] " + panel);
 		shown = panel;

@@ -80,7 +80,7 @@ public class UILoadPanelController : MonoBehaviour
                 }
             }
 
-            yield return ao;
+            yield return null;
         }
     }
 }

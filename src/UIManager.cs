@@ -13,6 +13,9 @@ public class UIManager : MonoBehaviour
     /// </summary>
     private static bool isChangingPanel = false;
     
+    [SerializeField]
+    private UIPanelController firstPanel;
+    
     private UIPanelController currentPanel;
     
     public static UIManager Instance
@@ -41,6 +44,11 @@ public class UIManager : MonoBehaviour
     private void Awake()
     {
         instance = this;
+    }
+    
+    private void Start()
+    {
+        ChangePanel(firstPanel);
     }
     
     private void OnDestroy()

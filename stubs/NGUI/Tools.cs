@@ -1,4 +1,4 @@
-// Stand-in for NGUI (written for this project from its callers): TweenAlpha, NGUITools.
+// Stand-in for NGUI (written for this project from its callers and scenes): TweenAlpha, NGUITools, UIButtonMessage.
 using UnityEngine;
 
 // Fades the widget's alpha linearly, time-scale independent, then disables itself.
@@ -34,4 +34,13 @@ public static class NGUITools
 		source.clip = clip;
 		source.Play();
 	}
+}
+
+// Sends the scene's chosen message, with the clicked object, to the target when the object is clicked.
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { if (enabled) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }
