@@ -4,6 +4,12 @@ using static Build;
 
 public static partial class Scenes
 {
+	// The parts of the Game and UI scenes for the vehicle builder and the trophy room, each in its own file.
+	static partial void AddVehicleBuilderGame(GameObject game);
+	static partial void AddVehicleBuilderUI(GameObject root);
+	static partial void AddTrophyRoomGame(GameObject game);
+	static partial void AddTrophyRoomUI(GameObject root);
+
 	static partial void RegisterNewGame()
 	{
 		Engine.RegisterScene("Load", BuildLoad);
@@ -44,6 +50,8 @@ public static partial class Scenes
 		Add<SceneManager>(game);
 		Add<GameSceneController>(game);
 		Add<LevelStatsController>(game);
+		AddVehicleBuilderGame(game);
+		AddTrophyRoomGame(game);
 		GameObject music = Obj("Music", game);
 		Add<MusicController>(music, "audioMenu", Audio(Obj("Menu", music), "MenuMusic", 60f, true), "audioGame", Audio(Obj("InGame", music), "InGameMusic", 60f, true));
 	}
@@ -77,12 +85,23 @@ public static partial class Scenes
 		UIMainPanelController mainPanel = Add<UIMainPanelController>(main);
 		GameObject play = PanelButton("Play", main, mainPanel, "ButtonPress", 0, 0);
 		GameObject trophy = PanelButton("Trophy", main, mainPanel, "ButtonPress", -300, -200);
-		GameObject settings = PanelButton("Settings", main, mainPanel, "ButtonPress", 300, -200);
+		GameObject settingsButton = PanelButton("Settings", main, mainPanel, "ButtonPress", 300, -200);
 		GameObject legacy = Button("Legacy", main, 300, 200, 100);
 		Add<UILegacyButtonController>(legacy, "levelName", "Legacy");
-		Set(mainPanel, "btnPlay", play, "btnTrophy", trophy, "btnSettings", settings, "legacyPopIn", Add<UIPopInTweenController>(legacy),
-			"popInTweenControllers", new[] { play.GetComponent<UIPopInTweenController>(), trophy.GetComponent<UIPopInTweenController>(), settings.GetComponent<UIPopInTweenController>() });
+		Set(mainPanel, "btnPlay", play, "btnTrophy", trophy, "btnSettings", settingsButton, "legacyPopIn", Add<UIPopInTweenController>(legacy),
+			"popInTweenControllers", new[] { play.GetComponent<UIPopInTweenController>(), trophy.GetComponent<UIPopInTweenController>(), settingsButton.GetComponent<UIPopInTweenController>() });
 
+		GameObject settings = Obj("SettingsPanel", root);
+		UISettingsPanelController settingsPanel = Add<UISettingsPanelController>(settings, "myTweener", Add<UIPopInTweenController>(settings));
+		GameObject terms = Obj("Terms", settings);
+		Set(settingsPanel, "termsTweener", Add<UIPopInTweenController>(terms), "btnCloseTerms", PanelButton("CloseTerms", terms, settingsPanel, "OnButtonPressed", 300, 250),
+			"btnCookies", PanelButton("Cookies", settings, settingsPanel, "OnButtonPressed", -200, 0), "btnPrivacy", PanelButton("Privacy", settings, settingsPanel, "OnButtonPressed", 0, 0),
+			"btnTermsOfUse", PanelButton("TermsOfUse", settings, settingsPanel, "OnButtonPressed", 200, 0), "btnExit", PanelButton("Exit", settings, settingsPanel, "OnButtonPressed", -400, 250),
+			"btnCheat", PanelButton("Cheat", settings, settingsPanel, "OnButtonPressed", 400, -250));
+		Add<UICheatButton>(settingsPanel.btnCheat);
+
+		AddVehicleBuilderUI(root);
+		AddTrophyRoomUI(root);
 		Add<UIManager>(root, "firstPanel", mainPanel);
 	}
 

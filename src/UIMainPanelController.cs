@@ -51,6 +51,8 @@ public class UIMainPanelController : UIPanelController
         {
             popInTweenControllers[i].Show();
         }
+        
+        legacyPopIn.Show();
     }
     
     public override IEnumerator Hide()
