@@ -36,11 +36,16 @@ public static class NGUITools
 	}
 }
 
-// Sends the scene's chosen message, with the clicked object, to the target when the object is clicked.
+// Sends the scene's chosen message, with the object, to the target when the object is clicked (or pressed, or released).
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger;
 
-	void OnClick() { if (enabled) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
+	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+	void Send() { if (enabled) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }

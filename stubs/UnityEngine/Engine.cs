@@ -63,6 +63,7 @@ namespace UnityEngine
 		public static void Step(float dt = 1f / 30f)
 		{
 			Time.Advance(dt);
+			ForEachBehaviour(b => { if (!b.started) { b.started = true; Call(b, "Start", null); } });
 			fixedTime += Time.deltaTime;
 			while (fixedTime >= Time.fixedDeltaTime)
 			{
@@ -72,7 +73,6 @@ namespace UnityEngine
 				Time.inFixedStep = false;
 				Resume(y => y is WaitForFixedUpdate);
 			}
-			ForEachBehaviour(b => { if (!b.started) { b.started = true; Call(b, "Start", null); } });
 			ForEachBehaviour(b => Call(b, "Update", null));
 			foreach (InvokeEntry e in invokes.ToArray())
 			{
