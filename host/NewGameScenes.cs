@@ -56,16 +56,6 @@ public static partial class Scenes
 		Add<MusicController>(music, "audioMenu", Audio(Obj("Menu", music), "MenuMusic", 60f, true), "audioGame", Audio(Obj("InGame", music), "InGameMusic", 60f, true));
 	}
 
-	static void BuildData()
-	{
-		GameObject data = Obj("Data");
-		Add<DataManager>(data);
-		Add<GeneralDataManager>(data, "numCoins", 10);
-		Add<ContentDataManager>(data);
-		Add<FlurryController>(data);
-		Add<FlurryDataManager>(Obj("Flurry", data));
-	}
-
 	static void BuildUI()
 	{
 		GameObject root = Obj("UI Root");

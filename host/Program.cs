@@ -61,6 +61,14 @@ public class Player
 				target.SendMessage("OnPress", words[0] == "press", SendMessageOptions.DontRequireReceiver);
 				Frames(1);
 				return true;
+			case "trigger":
+				GameObject other = words.Length == 3 ? Find(words[2]) : null;
+				target = words.Length == 3 ? Find(words[1]) : null;
+				if (target == null || other == null) return false;
+				target.SendMessage("OnTriggerEnter", other.collider, SendMessageOptions.DontRequireReceiver);
+				other.SendMessage("OnTriggerEnter", target.collider, SendMessageOptions.DontRequireReceiver);
+				Frames(1);
+				return true;
 			case "tap":
 				Vector2 at;
 				if (!ScreenPoint(words, 1, out at)) return false;
@@ -128,7 +136,9 @@ public class Player
 		foreach (UIWidget widget in UnityEngine.Object.FindObjectsOfType<UIWidget>()) if (hidden.Remove(widget)) Console.WriteLine("[shown] " + widget.name);
 		foreach (GameObject go in Engine.SceneObjects()) foreach (UIWidget widget in go.GetComponents<UIWidget>()) if (!widget.enabled) hidden.Add(widget);
 		hidden.RemoveWhere(w => w == null);
-		string panel = UIManager.Instance != null && UIManager.Instance.CurrentPanel != null ? UIManager.Instance.CurrentPanel.name : "";
+		Component current = UIManager.Instance != null ? UIManager.Instance.CurrentPanel : null;
+		if (UILegacyManager.Instance != null) current = (Component)typeof(UILegacyManager).GetField("currentPanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UILegacyManager.Instance);
+		string panel = current != null ? current.name : "";
 		if (panel != shown && panel != "") Console.WriteLine("[panel] " + panel);
 		shown = panel;
 		foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())

@@ -20,13 +20,8 @@ public class TrackDataManager : IDataManager
         }
         else
         {
-            instance = null;
+            instance = this;
         }
-    }
-
-    void Start()
-    {
-        TrackBuilderController.Instance.UpdateTracksAvailability();
     }
 
 
@@ -65,6 +60,7 @@ public class TrackDataManager : IDataManager
         tracks = GetComponentsInChildren<TrackData>(true);
         // Disabled tracks are filtered out here, although IsAvailable also checks the flag.
         RemoveContentLockedContent<TrackData>(ref tracks);
+        TrackBuilderController.Instance.UpdateTracksAvailability();
     }
 
 
