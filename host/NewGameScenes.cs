@@ -50,6 +50,7 @@ public static partial class Scenes
 		Add<SceneManager>(game);
 		Add<GameSceneController>(game);
 		Add<LevelStatsController>(game);
+		Add<MaterialSubstituter>(game, "substituteToShader", Shader.Find("Diffuse"));
 		AddVehicleBuilderGame(game);
 		AddTrophyRoomGame(game);
 		GameObject music = Obj("Music", game);

@@ -28,6 +28,9 @@ public class MaterialSubstituter : MonoBehaviour {
     }
 
     public void Substitute(GameObject obj) {
+        foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true)) {
+            Substitute(r);
+        }
     }
 
     /// <summary>
