@@ -166,5 +166,6 @@ public class BuildMenuController : MonoBehaviour {
 		vehicleGameObject.transform.parent = this.transform;
 		vehicleGameObject.transform.localPosition = Vector3.down * 2f;
 		vehicleController = vehicleGameObject.GetComponent<LegacyVehicleController>();
+		vehicleController.OnPartAttached += PartAttached;
 	}
 }

@@ -26,6 +26,7 @@ public class LoadSceneController : MonoBehaviour {
 	    }
 		
 		// The menu is loaded additively, so this loader removes itself once loading has finished.
+		(FindObjectOfType(typeof(MenuSceneController)) as MenuSceneController).Init(false);
 		Destroy(gameObject);
 	}
 }

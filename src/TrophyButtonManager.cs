@@ -172,6 +172,34 @@ public class TrophyButtonManager : MonoBehaviour
             return;
         }
         
+        // A touch presses the button under it and drags the row; released on the same button
+        // without moving far, it taps it, one tap a frame.
+        isTapped = false;
+        for (int i = 0; i < maxFingers; i++)
+        {
+            Touch? touch = GetTouch(i);
+            if (touch == null) {
+                continue;
+            }
+            if (touch.Value.phase == TouchPhase.Began) {
+                touchMoveDist[i] = 0;
+                touchedGameObjects[i] = TouchToRowIndex(touch.Value.position);
+                if (touchedGameObjects[i] == buttonHome) homeButtonSprite.spriteId = homeButtonSprite.GetSpriteIdByName(activeHomeIconName);
+                else if (touchedGameObjects[i] != null) touchedGameObjects[i].GetComponent<TrophyButtonController>().SetAsActive();
+            }
+            scrollPosition.x += touch.Value.deltaPosition.x;
+            touchMoveDist[i] += Mathf.Abs(touch.Value.deltaPosition.x);
+            if (touch.Value.phase == TouchPhase.Ended) {
+                CancelPressDownIcons();
+                if (!isTapped && touchMoveDist[i] < 20 && touchedGameObjects[i] != null && touchedGameObjects[i] == TouchToRowIndex(touch.Value.position)) {
+                    isTapped = true;
+                    if (touchedGameObjects[i] == buttonHome) trophyMenuController.GoBack();
+                    else PressTrophyButtonController(GetButtonID(touchedGameObjects[i]));
+                }
+                touchedGameObjects[i] = null;
+            }
+        }
+        
         UpdateScrollPosition();
     }
     

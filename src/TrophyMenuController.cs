@@ -13,6 +13,7 @@ public class TrophyMenuController : MonoBehaviour {
 	
 	public void Init(bool buildTrophy) {		
 		trophyButtonManager.Init(this);
+		ShowTrophyButtons(buildTrophy);
 	}
 	/// <summary>
 	/// Turns on every confetti emitter and returns to the main menu five seconds later through
@@ -79,5 +80,6 @@ public class TrophyMenuController : MonoBehaviour {
 	
 	void Awake() {
 		trophyDataManager = FindObjectOfType(typeof(TrophyDataManager)) as TrophyDataManager;
+		trophyBuilderController.OnTrophyComplete += TrophyCompleted;
 	}
 }

@@ -281,6 +281,34 @@ public class VehiclePartButtonManager : MonoBehaviour {
 		if(!isActivated) {
 			return;
 		}
+		// A touch presses the button under it and drags the row; released on the same button
+		// without moving far, it taps it, one tap a frame.
+		isTapped = false;
+		for(int i = 0; i < maxTouches; i++) {
+			Touch? touch = GetTouch(i);
+			if(touch == null) {
+				continue;
+			}
+			if(touch.Value.phase == TouchPhase.Began) {
+				touchMoveDist[i] = 0;
+				touchedGameObjects[i] = TouchToRowIndex(touch.Value.position);
+				if(touchedGameObjects[i] == buttonHome) homeButtonSprite.spriteId = homeButtonSprite.GetSpriteIdByName(activeHomeIconName);
+				else if(touchedGameObjects[i] == buttonRemoveBrick) removeBrickButtonSprite.spriteId = removeBrickButtonSprite.GetSpriteIdByName(activeRemoveBrickIconName);
+				else if(touchedGameObjects[i] != null) touchedGameObjects[i].GetComponent<VehiclePartButtonController>().SetAsActive();
+			}
+			scrollPosition.x += touch.Value.deltaPosition.x;
+			touchMoveDist[i] += Mathf.Abs(touch.Value.deltaPosition.x);
+			if(touch.Value.phase == TouchPhase.Ended) {
+				CancelPressDownIcons();
+				if(!isTapped && touchMoveDist[i] < 20 && touchedGameObjects[i] != null && touchedGameObjects[i] == TouchToRowIndex(touch.Value.position)) {
+					isTapped = true;
+					if(touchedGameObjects[i] == buttonHome) buildMenuController.GotoMainMenu();
+					else if(touchedGameObjects[i] == buttonRemoveBrick) buildMenuController.RemoveLatestAddedVehicleElement();
+					else PressVehiclePartButton(GetButtonID(touchedGameObjects[i]));
+				}
+				touchedGameObjects[i] = null;
+			}
+		}
 		UpdateScrollPosition();
 	}
 	

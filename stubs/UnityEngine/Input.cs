@@ -11,7 +11,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position;
+		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -29,7 +29,7 @@ namespace UnityEngine
 			get
 			{
 				if (Engine.FrameCount == touchFrame) return (Touch[])touchesSet.Clone();
-				return touchesSet.Where(t => t.phase < TouchPhase.Ended).Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
+				return touchesSet.Where(t => t.phase < TouchPhase.Ended).Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
 			}
 		}
 		public static int touchCount { get { return touches.Length; } }
@@ -42,7 +42,14 @@ namespace UnityEngine
 
 		// ---- the host's part: what it sets between frames holds from the next frame ----
 
-		public static void SetTouches(params Touch[] touches) { touchesSet = touches; touchFrame = Engine.FrameCount; }
+		// A finger's deltaPosition is how far it moved since the touches set before.
+		public static void SetTouches(params Touch[] touches)
+		{
+			for (int i = 0; i < touches.Length; i++)
+				foreach (Touch last in touchesSet.Where(t => t.fingerId == touches[i].fingerId && touches[i].phase != TouchPhase.Began))
+					touches[i].deltaPosition = new Vector2(touches[i].position.x - last.position.x, touches[i].position.y - last.position.y);
+			touchesSet = touches; touchFrame = Engine.FrameCount;
+		}
 		public static void SetKey(KeyCode key, bool down)
 		{
 			if (down) held.Add(key);

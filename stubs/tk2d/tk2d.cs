@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit (written for this project from its callers): tk2dSprite, tk2dAnimatedSprite, tk2dButton, tk2dSpriteCollectionData.
+// Stand-in for 2D Toolkit (written for this project from its callers): tk2dSprite, tk2dAnimatedSprite, tk2dButton (touches on its collider), tk2dSpriteCollectionData.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -36,4 +36,27 @@ public class tk2dAnimatedSprite : tk2dSprite
 	public void Resume() { playing = true; }
 }
 
-public class tk2dButton : MonoBehaviour { }
+// A touch that begins and ends on the button's collider (seen through the main camera) sends messageName to targetObject.
+public class tk2dButton : MonoBehaviour
+{
+	public GameObject targetObject;
+	public string messageName = "";
+	int pressedFinger = -1;
+
+	void Update()
+	{
+		foreach (Touch touch in Input.touches)
+		{
+			if (touch.phase == TouchPhase.Began && Hit(touch.position)) pressedFinger = touch.fingerId;
+			if (touch.phase != TouchPhase.Ended || touch.fingerId != pressedFinger) continue;
+			pressedFinger = -1;
+			if (Hit(touch.position) && targetObject != null) targetObject.SendMessage(messageName);
+		}
+	}
+
+	bool Hit(Vector2 position)
+	{
+		float distance;
+		return collider != null && collider.Intersect(Camera.main.ScreenPointToRay(position), out distance);
+	}
+}
