@@ -110,7 +110,18 @@ public static partial class Scenes
 		GameObject background = Obj("LevelBackground");
 		LevelBackgroundSpriteManager backgroundManager = Add<LevelBackgroundSpriteManager>(background, "layers", new[] { Add<LevelBackgroundSpriteController>(Obj("Sky", background),
 			"spriteTextureNames", new[] { "Sky" }, "planeWidth", 60f, "planeHeight", 30f, "yOffset", -10f, "shaderName", "Unlit/Texture", "yMovementFactor", 0.5f) });
-		LevelSceneController levelScene = Add<LevelSceneController>(level, "levelBuilderController", builder, "cameraController", Add<LegacyCameraController>(camera), "backgroundSpriteManager", backgroundManager);
+		GameObject actions = Obj("ActionButtons", camera, 0, -9, 10);
+		GameObject[] buttons = new GameObject[3];
+		for (int i = 0; i < 3; i += 2)
+		{
+			buttons[i] = Button("ActionButton" + i, actions, i * 6 - 6, 0, 2);
+			buttons[i].layer = LayerMask.NameToLayer("GUI");
+			Tk2d(buttons[i], "Sgui_button_fly_passive", "Sgui_button_fly_active", "Sgui_button_sound_passive", "Sgui_button_sound_active",
+				"Sgui_button_drive_passive", "Sgui_button_drive_active", "Sgui_button_jump_passive", "Sgui_button_jump_active");
+		}
+		ActionButtonManager actionButtons = Add<ActionButtonManager>(actions, "guiCamera", camera.GetComponent<Camera>(), "actionButtonGameObjects", buttons, "actionButtonButtons", buttons);
+		LevelSceneController levelScene = Add<LevelSceneController>(level, "levelBuilderController", builder, "cameraController", Add<LegacyCameraController>(camera), "backgroundSpriteManager", backgroundManager,
+			"actionButtonManager", actionButtons);
 		Add<LegacyGameSceneController>(Obj("LegacyGameScene"), "levelSceneController", levelScene);
 		Add<GameStatsController>(Obj("GameStats"), "maxCoinsToCollect", 5);
 	}

@@ -157,6 +157,37 @@ public class ActionButtonManager : MonoBehaviour {
 		if(!isActivated) {
 			return;
 		}
+		// A touch that begins on a button presses it; when it ends, the button it held is released.
+		foreach(Touch touch in Input.touches) {
+			if(touch.fingerId >= maxTouches) {
+				continue;
+			}
+			if(touch.phase == TouchPhase.Began) {
+				touchedGameObjects[touch.fingerId] = CheckInputPosition(touch.position);
+			}
+			else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
+				ReleaseButton(touchedGameObjects[touch.fingerId]);
+				touchedGameObjects[touch.fingerId] = null;
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Ends what the pressed button held (hovering or driving) and sets its icon passive again.
+	/// </summary>
+	private void ReleaseButton(GameObject button) {
+		if(button == actionButtonButtons[0]) {
+			if(vehicleController.settings.IsFlyEnabled) {
+				vehicleDriverController.Hover(false);
+			}
+			actionButtonSprites[0].spriteId = actionButtonSprites[0].GetSpriteIdByName((vehicleController.settings.IsFlyEnabled ? buttonIconFly : buttonIconSound) + "_passive");
+		}
+		if(button == actionButtonButtons[2]) {
+			if(!vehicleController.settings.IsJumpEnabled) {
+				vehicleDriverController.Accelerate(false);
+			}
+			actionButtonSprites[2].spriteId = actionButtonSprites[2].GetSpriteIdByName((vehicleController.settings.IsJumpEnabled ? buttonIconJump : buttonIconDrive) + "_passive");
+		}
 	}
 	
 	

@@ -63,6 +63,8 @@ public class LevelSceneController : MonoBehaviour {
 		vehicleGameObject.transform.localScale = Vector3.one * 0.6f;
 		
 		vehicleGameObject.GetComponent<VehicleDriverController>().Activate(true);
+		actionButtonManager.Init(vehicleGameObject);
+		actionButtonManager.Show();
 		
 		cameraController.FollowVehicle(vehicleGameObject.transform);
 		

@@ -107,6 +107,9 @@ public class LegacyGameTests
 		player.Do("wait 0.5");
 		Assert.True(vehicle.rigidbody.velocity.y > 0f && Playing("heli"));
 		player.Do("release Fly");
+		vehicle.rigidbody.velocity = Vector3.zero;
+		player.Do("drag ActionButton0 ActionButton0");
+		Assert.True(vehicle.rigidbody.velocity.y > 0f);
 		player.Do("click Action");
 		Assert.True(Playing("sirene"));
 		vehicle.transform.position = new Vector3(30, 2, 0);

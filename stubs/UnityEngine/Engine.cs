@@ -71,6 +71,7 @@ namespace UnityEngine
 				Time.inFixedStep = true;
 				ForEachBehaviour(b => Call(b, "FixedUpdate", null));
 				Time.inFixedStep = false;
+				Rigidbody.Integrate();
 				Resume(y => y is WaitForFixedUpdate);
 			}
 			ForEachBehaviour(b => Call(b, "Update", null));

@@ -139,10 +139,19 @@ namespace UnityEngine
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-		Vector3 Change(Vector3 f, ForceMode mode) { return isKinematic ? Vector3.zero : mode == ForceMode.Force ? f * (Time.fixedDeltaTime / mass) : f; }
-		public void AddForce(Vector3 force) { velocity += Change(force, ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(transform.TransformDirection(torque), mode); }
+		static readonly List<Rigidbody> pushed = new List<Rigidbody>();
+		Vector3 force, torque;
+
+		// Forces act at the physics step that follows FixedUpdate, as the engine integrates them then.
+		Vector3 Change(Vector3 f, ForceMode mode) { pushed.Add(this); return isKinematic ? Vector3.zero : mode == ForceMode.Force ? f * (Time.fixedDeltaTime / mass) : f; }
+		public void AddForce(Vector3 f) { force += Change(f, ForceMode.Force); }
+		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
+		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { torque += Change(transform.TransformDirection(t), mode); }
+		internal static void Integrate()
+		{
+			foreach (Rigidbody r in pushed) { r.velocity += r.force; r.angularVelocity += r.torque; r.force = r.torque = Vector3.zero; }
+			pushed.Clear();
+		}
 		public void MovePosition(Vector3 p) { position = p; }
 		public void MoveRotation(Quaternion r) { rotation = r; }
 		public void WakeUp() { }
