@@ -40,12 +40,12 @@ public static partial class Scenes
 		{
 			GameObject parent = Obj(category.ToString(), miniFigs);
 			Add<MiniFigurePartCategoryData>(parent, "category", category);
-			for (int i = 1; i <= 3; i++) Entry<MiniFigurePartData>(parent, category.ToString().ToLower() + "_" + i, i < 3);
+			for (int i = 1; i <= 3; i++) MiniFigurePart(parent, category.ToString().ToLower() + "_" + i, i < 3);
 		}
 
 		GameObject trophies = Obj("Trophies", data);
 		Add<NewTrophyDataManager>(trophies);
-		for (int i = 1; i <= 3; i++) Entry<NewTrophyData>(trophies, "Trophy_" + i, i < 3);
+		for (int i = 1; i <= 3; i++) Set(Entry<NewTrophyData>(trophies, "Trophy_" + i, i < 3), "prefabPath", TrophyPrefab("Trophy_" + i, i + 1), "iconName", "trophy_" + i);
 
 		GameObject tracks = Obj("Tracks", data);
 		Add<TrackDataManager>(tracks);
@@ -58,18 +58,28 @@ public static partial class Scenes
 		return Add<T>(Obj(id, parent), "id", id, "isUnlocked", unlocked);
 	}
 
+	// A minifigure part: a mesh and a material named by its ID, which the dresser puts on the figure.
+	static void MiniFigurePart(GameObject category, string id, bool unlocked)
+	{
+		Set(Entry<MiniFigurePartData>(category, id, unlocked), "meshes", new[] { new Mesh { name = id } }, "materials", new[] { new Material(Shader.Find("Diffuse")) { name = id } }, "iconName", id);
+	}
+
 	static void VehiclePart(GameObject category, string id, EChasisType chassis, bool unlocked)
 	{
-		Set(Entry<VehiclePartData>(category, id, unlocked), "_chasisType", chassis, "prefabPath", "Vehicles/" + id);
+		Set(Entry<VehiclePartData>(category, id, unlocked), "_chasisType", chassis, "prefabPath", "Vehicles/" + id, "iconName", id);
 		Engine.RegisterResource("Vehicles/" + id, VehiclePartPrefab(id));
 	}
 
-	// A vehicle part's prefab, as VehiclePartData instantiates and unloads it.
+	// A vehicle part's prefab, as VehiclePartData instantiates and unloads it: its sub-parts to drag on (wheels from
+	// the front, the others from above); the body has the driver's seat.
 	static GameObject VehiclePartPrefab(string id)
 	{
 		GameObject prefab = Engine.Prefab(id);
 		Add<VehiclePartController>(prefab);
-		Add<MeshFilter>(prefab).sharedMesh = new Mesh { name = id };
+		if (id.StartsWith("Wheels"))
+			Add<VehicleWheelController>(prefab, "frontWheelTransform", new[] { Wheel(prefab, id + "_Front", 1.5f) }, "backWheelTransforms", new[] { Wheel(prefab, id + "_Back", -1.5f) });
+		else SubPart(prefab, id + "_Top", 0f, new Vector3(0, 3, 0));
+		if (id.StartsWith("Body")) Add<VehicleDriverSeatController>(Obj("DriverSeat", prefab, 0, 1));
 		return prefab;
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Figure-builder panel; the selector is reset on Init.
@@ -23,6 +24,7 @@ public class UIMiniFigureBuilderPanelController : UIPanelController
 	private void Awake()
 	{
 		instance = this;
+		miniFigureSelectorController.OnMiniFigureBuild += OnMiniFigureBuild;
 	}
 	
 	private void OnDestroy()
@@ -37,5 +39,22 @@ public class UIMiniFigureBuilderPanelController : UIPanelController
 	{
 		// Init passes 0 to the selector each time this panel is initialised.
 		miniFigureSelectorController.Init(0f);
+	}
+	
+	private void OnMiniFigureBuild(MiniFigurePartData[] miniFigurePartDataArray)
+	{
+		StartCoroutine(CoBuildMiniFigure(miniFigurePartDataArray));
+	}
+	
+	/// <summary>
+	/// Makes and dresses the figure, brings it to the driver's seat, then the race panel shows.
+	/// </summary>
+	private IEnumerator CoBuildMiniFigure(MiniFigurePartData[] miniFigurePartDataArray)
+	{
+		MiniFigureBuilderController.Instance.InstantiateMiniFigure();
+		MiniFigureController.Instance.Init(miniFigurePartDataArray);
+		yield return StartCoroutine(MiniFigureController.Instance.CoAnimateToGarage());
+		yield return StartCoroutine(MiniFigureController.Instance.CoAnimateToVehicle());
+		UIManager.ChangePanel(UIInGamePanelController.Instance);
 	}
 }

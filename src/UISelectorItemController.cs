@@ -30,12 +30,9 @@ public class UISelectorItemController : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Width is taken from the background's local scale, not from the sprite's pixel size.
-    /// </summary>
     public float Width {
         get {
-            return backgroundSprite.transform.localScale.x;
+            return backgroundSprite.width;
         }
     }
     

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Vehicle-builder panel; holds the part selector that VehicleBuilderController reads.
@@ -9,6 +10,8 @@ public class UIVehicleBuilderPanelController : UIPanelController
     
     [SerializeField]
     private UISelectorController vehiclePartSelector;
+    [SerializeField]
+    private UIPopInTweenController undoTweener;
     
     public static UIVehicleBuilderPanelController Instance
     {
@@ -25,6 +28,11 @@ public class UIVehicleBuilderPanelController : UIPanelController
         instance = this;
     }
     
+    private void Start()
+    {
+        VehicleBuilderController.Instance.OnVehicleBuild += OnVehicleBuild;
+    }
+    
     private void OnDestroy()
     {
         if(Equals(instance))
@@ -36,5 +44,32 @@ public class UIVehicleBuilderPanelController : UIPanelController
     public override void Init()
     {
         VehicleBuilderController.Instance.Init();
+    }
+    
+    public override IEnumerator Show()
+    {
+        undoTweener.Show();
+        yield break;
+    }
+    
+    public override IEnumerator Hide()
+    {
+        undoTweener.Hide();
+        VehicleBuilderController.Instance.Quit();
+        yield break;
+    }
+    
+    public void OnPressUndo()
+    {
+        VehicleBuilderController.Instance.InitUndo();
+    }
+    
+    /// <summary>
+    /// The vehicle is finished: its meshes are combined and the minifigure step follows.
+    /// </summary>
+    private void OnVehicleBuild()
+    {
+        VehicleController.Instance.CombineMeshes();
+        UIManager.ChangePanel(UIMiniFigureBuilderPanelController.Instance);
     }
 }
