@@ -113,9 +113,12 @@ public class Player
 		return go != null && (go.collider == null || go.collider.enabled);
 	}
 
-	// The active object of that name, or the one at that path ("Panel/Button").
+	// The active object of that name, or the one at that path ("Panel/Button"); "name#3" is the third of that name.
 	public static GameObject Find(string name)
 	{
+		int hash = name.LastIndexOf('#'), index;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+			return Engine.SceneObjects().Where(g => g.activeInHierarchy && Path(g.transform).EndsWith("/" + name.Substring(0, hash))).ElementAtOrDefault(index - 1);
 		return GameObject.Find(name) ?? Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && Path(g.transform).EndsWith("/" + name));
 	}
 
