@@ -80,6 +80,7 @@ public static partial class Scenes
 			Add<VehicleWheelController>(prefab, "frontWheelTransform", new[] { Wheel(prefab, id + "_Front", 1.5f) }, "backWheelTransforms", new[] { Wheel(prefab, id + "_Back", -1.5f) });
 		else SubPart(prefab, id + "_Top", 0f, new Vector3(0, 3, 0));
 		if (id.StartsWith("Body")) Add<VehicleDriverSeatController>(Obj("DriverSeat", prefab, 0, 1));
+		RacePart(prefab, id);
 		return prefab;
 	}
 }

@@ -4,11 +4,13 @@ using static Build;
 
 public static partial class Scenes
 {
-	// The parts of the Game and UI scenes for the vehicle builder and the trophy room, each in its own file.
+	// The parts of the Game and UI scenes for the vehicle builder, the trophy room and the race, each in its own file.
 	static partial void AddVehicleBuilderGame(GameObject game);
 	static partial void AddVehicleBuilderUI(GameObject root);
 	static partial void AddTrophyRoomGame(GameObject game);
 	static partial void AddTrophyRoomUI(GameObject root);
+	static partial void AddRaceGame(GameObject game);
+	static partial void AddRaceUI(GameObject root);
 
 	static partial void RegisterNewGame()
 	{
@@ -53,6 +55,7 @@ public static partial class Scenes
 		Add<MaterialSubstituter>(game, "substituteToShader", Shader.Find("Diffuse"));
 		AddVehicleBuilderGame(game);
 		AddTrophyRoomGame(game);
+		AddRaceGame(game);
 		GameObject music = Obj("Music", game);
 		Add<MusicController>(music, "audioMenu", Audio(Obj("Menu", music), "MenuMusic", 60f, true), "audioGame", Audio(Obj("InGame", music), "InGameMusic", 60f, true));
 	}
@@ -93,6 +96,7 @@ public static partial class Scenes
 
 		AddVehicleBuilderUI(root);
 		AddTrophyRoomUI(root);
+		AddRaceUI(root);
 		Add<UIManager>(root, "firstPanel", mainPanel);
 	}
 

@@ -15,7 +15,8 @@ public static partial class Scenes
 
 		GameObject vehicle = Engine.Prefab("Vehicle");
 		Add<Rigidbody>(vehicle);
-		Add<VehicleHandlingController>(vehicle);
+		Add<VehicleHandlingController>(vehicle, "wheelModelTransforms", new Transform[0], "upForce", 40f);
+		Audio(vehicle, "engine", 1f, true);
 		GameObject rotater = Obj("Rotater", vehicle);
 		Add<VehicleRotationController>(rotater);
 		Add<VehicleController>(vehicle, "rotaterTransform", rotater.transform, "vehicleMeshCombiner", Add<VehicleCombineMeshController>(rotater));
@@ -80,6 +81,7 @@ public static partial class Scenes
 	{
 		GameObject piece = Engine.Prefab(id), nodes = Obj("Nodes", piece);
 		for (int i = 0; i < 2; i++) Obj("Node" + i, nodes, i * 25);
+		RacePiece(piece, id);
 		return Add<TrackController>(piece, "_id", id, "_chasisTypesAllowed", chassis, "nodeParent", nodes.transform);
 	}
 

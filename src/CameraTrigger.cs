@@ -20,7 +20,7 @@ public class CameraTrigger : MonoBehaviour {
 		}
 		
 		CameraController.Instance.SetCameraMode(mode);
-		isUsed = !useOnce;
+		isUsed = useOnce;
     }
 	#endregion
 }

@@ -44,7 +44,7 @@ public class CoinSpawner : MonoBehaviour {
 
 	void OnDestroy() {
 		if (Equals(Instance)) {
-			Instance = this;
+			Instance = null;
 		}
 	}
 

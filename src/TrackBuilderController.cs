@@ -101,6 +101,12 @@ public class TrackBuilderController : MonoBehaviour
 	private void OnVehicleBuild()
 	{
 		CreateTracks(VehicleController.Instance.GetLevelType());
+
+		// In-course trophies are hidden when locked or barred by the vehicle's parts.
+		foreach(InGameTrophyController trophy in GetComponentsInChildren<InGameTrophyController>())
+		{
+			trophy.UpdateTrophy();
+		}
 	}
 
 	#endregion

@@ -28,9 +28,17 @@ public class UIInGamePanelController : UIPanelController
         }
     }
     
+    /// <summary>
+    /// The race starts: coin rows, the vehicle parts' control buttons, handling, the course's coins, music.
+    /// </summary>
     public override void Init()
     {
         UICoinPanelController.Instance.Init();
+        UIControlPanelController.Instance.Init(VehicleController.Instance.GetComponentsInChildren<VehiclePartController>());
+        VehicleHandlingController.Instance.Init();
+        CoinSpawner.Instance.Init(VehicleController.Instance);
+        MusicController.Instance.PlayMusic(MusicController.MusicID.InGame);
+        FlurryController.Instance.StartDrivingScene(true);
     }
     
     /// <summary>

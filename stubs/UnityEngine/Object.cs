@@ -146,7 +146,7 @@ namespace UnityEngine
 			Object obj = value as Object;
 			if (obj != null) { Object mapped; return map.TryGetValue(obj, out mapped) ? mapped : obj; }
 			Type type = value.GetType();
-			if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType) return value;
+			if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType && !type.IsDefined(typeof(SerializableAttribute), false)) return value;
 			if (type.IsArray)
 			{
 				Array source = (Array)value;
