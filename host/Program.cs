@@ -133,14 +133,21 @@ public class Player
 		}
 	}
 
+	static UnityEngine.Object Private(object target, string field)
+	{
+		return (UnityEngine.Object)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+	}
+
 	// Prints the panel now shown, each widget that is switched on and each sound that starts.
 	void Show()
 	{
 		foreach (UIWidget widget in UnityEngine.Object.FindObjectsOfType<UIWidget>()) if (hidden.Remove(widget)) Console.WriteLine("[shown] " + widget.name);
 		foreach (GameObject go in Engine.SceneObjects()) foreach (UIWidget widget in go.GetComponents<UIWidget>()) if (!widget.enabled) hidden.Add(widget);
 		hidden.RemoveWhere(w => w == null);
-		Component current = UIManager.Instance != null ? UIManager.Instance.CurrentPanel : null;
-		if (UILegacyManager.Instance != null) current = (Component)typeof(UILegacyManager).GetField("currentPanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UILegacyManager.Instance);
+		UnityEngine.Object current = UIManager.Instance != null ? UIManager.Instance.CurrentPanel : null;
+		if (UILegacyManager.Instance != null) current = Private(UILegacyManager.Instance, "currentPanel");
+		MenuSceneController menu = UnityEngine.Object.FindObjectOfType<MenuSceneController>();
+		if (menu != null) current = Private(menu, "curMenu");
 		string panel = current != null ? current.name : "";
 		if (panel != shown && panel != "") Console.WriteLine("[panel] " + panel);
 		shown = panel;
