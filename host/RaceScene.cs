@@ -44,7 +44,7 @@ public static partial class Scenes
 	}
 
 	// A course piece's ground on the Track layer under its nodes, and what stands on it: the garage and a camera trigger
-	// at the start, a gate that stops the car until its lever is tapped, lights and in-course trophies, the goal.
+	// at the start, a gate that stops the car until its lever is tapped, lights and in-course trophies, the goal and its fireworks.
 	static void RacePiece(GameObject piece, string id)
 	{
 		GameObject ground = Obj("Ground", piece, 25, -1);
@@ -76,6 +76,8 @@ public static partial class Scenes
 				break;
 			case "track_end":
 				Trigger<TrackTriggerController>(piece, "Goal", 25, "type", TrackTriggerType.Goal);
+				Add<FireworksController>(piece, "fireworkParticleSystem", Add<ParticleSystem>(Obj("Fireworks", piece, 25, 10, 5)), "numRockets", 5,
+					"delayRange", new Vector2(0.2f, 0.4f), "maxOffset", 4f, "colors", new[] { Color.red, Color.blue, Color.white });
 				break;
 		}
 	}
