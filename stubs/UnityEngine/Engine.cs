@@ -86,7 +86,6 @@ namespace UnityEngine
 				|| y is Coroutine && ((Coroutine)y).finished || y is AsyncOperation && ((AsyncOperation)y).isDone
 				|| !(y is YieldInstruction || y is AsyncOperation));
 			ForEachBehaviour(b => Call(b, "LateUpdate", null));
-			Resume(y => y is WaitForEndOfFrame);
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 			foreach (AsyncOperation op in loads.ToArray())
@@ -364,7 +363,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get { return time - levelStart; } }
-		public static int frameCount { get { return Engine.FrameCount; } }
 
 		internal static void Advance(float dt)
 		{
@@ -33,8 +32,6 @@ namespace UnityEngine
 		internal static void Reset() { scaledDelta = levelStart = time = realtimeSinceStartup = unscaledDeltaTime = 0f; timeScale = 1f; }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
-
 	public static class Application
 	{
 		internal static bool quitting;
@@ -42,7 +39,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static void LoadLevel(string name) { Engine.QueueLoad(name, false).progress = 1f; }
 		public static void LoadLevelAdditive(string name) { Engine.QueueLoad(name, true).progress = 1f; }
@@ -55,7 +51,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
 			Object asset;
@@ -110,7 +105,6 @@ namespace UnityEngine
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
