@@ -12,23 +12,18 @@ public static class FFTools {
 	/// In-place Fisher-Yates shuffle of the whole list.
 	/// </summary>
 	public static void Shuffle<T>(List<T> list) {
-		for (int i = list.Count - 1; i > 0; i--) {
-			int k = Random.Range(0, i + 1);
-			T temp = list[k];
-			list[k] = list[i];
-			list[i] = temp;
-		}
+		Shuffle(list, 0, list.Count);
 	}
 
 	/// <summary>
 	/// In-place shuffle of indices start to end - 1 only; items outside the range keep their place.
 	/// </summary>
-	public static void Shuffle<T>(T[] array, int start, int end) {
+	public static void Shuffle<T>(IList<T> items, int start, int end) {
 		for (int i = end - 1; i > start; i--) {
 			int k = Random.Range(start, i + 1);
-			T temp = array[k];
-			array[k] = array[i];
-			array[i] = temp;
+			T temp = items[k];
+			items[k] = items[i];
+			items[i] = temp;
 		}
 	}
 
