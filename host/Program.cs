@@ -36,8 +36,6 @@ public class Player
 	public bool Do(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		string name = words.Length > 1 ? string.Join(" ", words.Skip(1)) : null;
-		GameObject target = name == null ? null : Find(name);
 		switch (words[0])
 		{
 			case "wait": Frames((int)Math.Round(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / FrameTime)); return true;
@@ -49,16 +47,13 @@ public class Player
 				Input.SetKey(key, true); Frames(1); Input.SetKey(key, false); Frames(1);
 				return true;
 			case "click":
-				if (!Touchable(target)) return false;
-				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-				Frames(1);
-				return true;
 			case "press":
 			case "release":
+				GameObject target = words.Length > 1 ? Find(string.Join(" ", words.Skip(1))) : null;
 				if (!Touchable(target)) return false;
-				target.SendMessage("OnPress", words[0] == "press", SendMessageOptions.DontRequireReceiver);
+				if (words[0] != "release") target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				if (words[0] != "press") target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				if (words[0] == "click") target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				Frames(1);
 				return true;
 			case "trigger":
@@ -141,8 +136,10 @@ public class Player
 	// Prints the panel now shown, each widget that is switched on and each sound that starts.
 	void Show()
 	{
-		foreach (UIWidget widget in UnityEngine.Object.FindObjectsOfType<UIWidget>()) if (hidden.Remove(widget)) Console.WriteLine("[shown] " + widget.name);
-		foreach (GameObject go in Engine.SceneObjects()) foreach (UIWidget widget in go.GetComponents<UIWidget>()) if (!widget.enabled) hidden.Add(widget);
+		foreach (GameObject go in Engine.SceneObjects())
+			foreach (UIWidget widget in go.GetComponents<UIWidget>())
+				if (!widget.enabled) hidden.Add(widget);
+				else if (go.activeInHierarchy && hidden.Remove(widget)) Console.WriteLine("[shown] " + widget.name);
 		hidden.RemoveWhere(w => w == null);
 		UnityEngine.Object current = UIManager.Instance != null ? UIManager.Instance.CurrentPanel : null;
 		if (UILegacyManager.Instance != null) current = Private(UILegacyManager.Instance, "currentPanel");
