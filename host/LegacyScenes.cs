@@ -43,10 +43,6 @@ public static partial class Scenes
 			"backPrefabs", new[] { Part("Flag", VehicleElementType.Back, true, -6, 6, arrow, "endBuildingSpriteName", "building_flag") });
 		Add<TrophyDataManager>(Obj("TrophyDataManager"), "trophyPrefabPath", "LegacyTrophies/", "trophyData", new[] { LegacyTrophyData("Cup", 30), LegacyTrophyData("Star", 60) });
 
-		GameObject vehicle = Engine.Prefab("LegacyVehicle");
-		Add<Rigidbody>(vehicle);
-		Add<BoxCollider>(vehicle);
-		Add<VehicleDriverController>(vehicle, "centerOfMass", Obj("CenterOfMass", vehicle, 0, -0.5f).transform);
 		GameObject item = Engine.Prefab("Item");
 		Add<BoxCollider>(item);
 		Add<UIItemPickerElementController>(item, "foreground", Sprite("Icon", item), "background", Sprite("Sgui_item", item), "newSticker", Sprite("Sgui_new", item), "blueSpriteName", "Sgui_item_blue");
@@ -64,7 +60,7 @@ public static partial class Scenes
 
 		GameObject removeBrick = Slide(Button("RemoveBrick", buildGo, 400, 250, 100), 300);
 		Add<UIButtonMessage>(removeBrick, "target", buildGo, "functionName", "OnClickBtnRemoveBrick");
-		Set(build, "vehiclePrefab", Add<LegacyVehicleController>(vehicle), "itemPrefab", item.GetComponent<UIItemPickerElementController>(), "itemPickerController", Picker(buildGo),
+		Set(build, "vehiclePrefab", LegacyVehicle("LegacyVehicle"), "itemPrefab", item.GetComponent<UIItemPickerElementController>(), "itemPickerController", Picker(buildGo),
 			"btnRemoveBrick", Add<UIImageButton>(removeBrick), "btnHome", PanelButton("Home", buildGo, main, -400));
 
 		GameObject coins = Slide(Obj("Coins", gameGo, 0, 280), 200), row = Obj("CoinRow", coins), lockSlot = Slide(Obj("LockSlot", gameGo, 400, 280), 200), lockGo = Obj("Lock", lockSlot);
@@ -124,6 +120,16 @@ public static partial class Scenes
 			"actionButtonManager", actionButtons);
 		Add<LegacyGameSceneController>(Obj("LegacyGameScene"), "levelSceneController", levelScene);
 		Add<GameStatsController>(Obj("GameStats"), "maxCoinsToCollect", 5);
+	}
+
+	// The vehicle the build menus put the elements on, and the level drives.
+	static LegacyVehicleController LegacyVehicle(string name)
+	{
+		GameObject vehicle = Engine.Prefab(name);
+		Add<Rigidbody>(vehicle);
+		Add<BoxCollider>(vehicle);
+		Add<VehicleDriverController>(vehicle, "centerOfMass", Obj("CenterOfMass", vehicle, 0, -0.5f).transform);
+		return Add<LegacyVehicleController>(vehicle);
 	}
 
 	// A vehicle element: the player drags it from its attach offset onto the vehicle's origin.

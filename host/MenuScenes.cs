@@ -32,11 +32,7 @@ public static partial class Scenes
 			"frontPrefabs", new[] { Part("Chopper", VehicleElementType.Front, true, 6, 6, arrow) },
 			"backPrefabs", new[] { Part("Flag", VehicleElementType.Back, true, -6, 6, arrow, "endBuildingSpriteName", "building_flag") });
 		Add<TrophyDataManager>(Obj("TrophyDataManager"), "trophyPrefabPath", "LegacyTrophies/", "trophyData", new[] { LegacyTrophyData("Cup", 30), LegacyTrophyData("Star", 60) });
-		GameObject vehicle = Engine.Prefab("Vehicle");
-		Add<Rigidbody>(vehicle);
-		Add<BoxCollider>(vehicle);
-		Add<VehicleDriverController>(vehicle, "centerOfMass", Obj("CenterOfMass", vehicle, 0, -0.5f).transform);
-		Add<LegacyVehicleController>(vehicle);
+		GameObject vehicle = LegacyVehicle("Vehicle").gameObject;
 
 		GameObject root = Obj("MenuScene");
 		GameObject mainGo = Obj("MainMenu", root), buildGo = Obj("BuildMenu", root, 50), trophyGo = Obj("TrophyMenu", root, 100), settingsGo = Obj("SettingsMenu", root, 0, 0, -1);
