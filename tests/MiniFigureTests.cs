@@ -7,7 +7,7 @@ public class MiniFigureTests
 	// Taps a carousel's item of that part, which turns the carousel to it.
 	static void Turn(Player player, string id)
 	{
-		Object.FindObjectsOfType<UISelectorItemController>().First(i => i.Data.ID == id).SendMessage("OnClick");
+		Play.Select(id);
 		player.Do("wait 1");
 	}
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Starts the game as the host does, with a save file of the test's own.
@@ -12,5 +13,11 @@ public static class Play
 		Scenes.Register();
 		Engine.LoadScene(scene);
 		return new Player();
+	}
+
+	// Clicks the selector item showing that entry (the items share one name).
+	public static void Select(string id)
+	{
+		Object.FindObjectsOfType<UISelectorItemController>().First(i => i.Data.ID == id).SendMessage("OnClick");
 	}
 }

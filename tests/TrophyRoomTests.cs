@@ -39,7 +39,7 @@ public class TrophyRoomTests
 	public void LockedTrophyCannotBePickedAndHomeReturnsToTheMainPanel()
 	{
 		Player player = OpenTrophyRoom();
-		Object.FindObjectsOfType<UISelectorItemController>().First(i => i.Data.ID == "Trophy_3").SendMessage("OnClick");
+		Play.Select("Trophy_3");
 		player.Do("wait 1");
 		Assert.Null(TrophyBuilderController.Instance.GetTrophyController());
 		player.Do("click TrophyPanel/Home");

@@ -7,7 +7,7 @@ public class VehicleBuilderTests
 	// Taps the selector's item of that part and waits for its sub-parts to come in.
 	static void Choose(Player player, string id)
 	{
-		Object.FindObjectsOfType<UISelectorItemController>().First(i => i.Data.ID == id).SendMessage("OnClick");
+		Play.Select(id);
 		player.Do("wait 1.5");
 	}
 
