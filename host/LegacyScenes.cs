@@ -42,6 +42,7 @@ public static partial class Scenes
 			"frontPrefabs", new[] { Part("Chopper", VehicleElementType.Front, true, 6, 6, arrow, "isFlyEnabled", true, "isToggleActionEnabled", true) },
 			"backPrefabs", new[] { Part("Flag", VehicleElementType.Back, true, -6, 6, arrow, "endBuildingSpriteName", "building_flag") });
 		Add<TrophyDataManager>(Obj("TrophyDataManager"), "trophyPrefabPath", "LegacyTrophies/", "trophyData", new[] { LegacyTrophyData("Cup", 30), LegacyTrophyData("Star", 60) });
+		Add<GameStatsController>(Obj("GameStats"), "maxCoinsToCollect", 5);
 
 		GameObject item = Engine.Prefab("Item");
 		Add<BoxCollider>(item);
@@ -119,7 +120,6 @@ public static partial class Scenes
 		LevelSceneController levelScene = Add<LevelSceneController>(level, "levelBuilderController", builder, "cameraController", Add<LegacyCameraController>(camera), "backgroundSpriteManager", backgroundManager,
 			"actionButtonManager", actionButtons);
 		Add<LegacyGameSceneController>(Obj("LegacyGameScene"), "levelSceneController", levelScene);
-		Add<GameStatsController>(Obj("GameStats"), "maxCoinsToCollect", 5);
 	}
 
 	// The vehicle the build menus put the elements on, and the level drives.

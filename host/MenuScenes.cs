@@ -7,7 +7,7 @@ public static partial class Scenes
 {
 	static partial void RegisterOldMenu()
 	{
-		Engine.RegisterScene("LoadScene", () => { BuildGameScene(); Add<LoadSceneController>(Obj("Loader")); });
+		Engine.RegisterScene("LoadScene", () => { BuildGameScene(); Add<GameStatsController>(Obj("GameStats"), "maxCoinsToCollect", 5); Add<LoadSceneController>(Obj("Loader")); });
 		Engine.RegisterScene("MenuScene", BuildMenuScene);
 	}
 

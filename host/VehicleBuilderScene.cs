@@ -104,10 +104,11 @@ public static partial class Scenes
 		return wheel.transform;
 	}
 
-	// A selector item: its background sprite's width spaces the items.
+	// A selector item: its background's scale, the sprite's size in pixels, spaces the items.
 	static UISelectorItemController SelectorItem(string name)
 	{
-		GameObject item = Engine.Prefab(name);
-		return Add<UISelectorItemController>(item, "backgroundSprite", Add<UISprite>(Obj("Background", item), "width", 150), "iconSprite", Add<UISprite>(Obj("Icon", item)));
+		GameObject item = Engine.Prefab(name), background = Obj("Background", item);
+		background.transform.localScale = new Vector3(150, 150, 1);
+		return Add<UISelectorItemController>(item, "backgroundSprite", Add<UISprite>(background), "iconSprite", Add<UISprite>(Obj("Icon", item)));
 	}
 }

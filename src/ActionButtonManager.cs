@@ -179,14 +179,20 @@ public class ActionButtonManager : MonoBehaviour {
 		if(button == actionButtonButtons[0]) {
 			if(vehicleController.settings.IsFlyEnabled) {
 				vehicleDriverController.Hover(false);
+				actionButtonSprites[0].spriteId = actionButtonSprites[0].GetSpriteIdByName( buttonIconFly+"_passive");
 			}
-			actionButtonSprites[0].spriteId = actionButtonSprites[0].GetSpriteIdByName((vehicleController.settings.IsFlyEnabled ? buttonIconFly : buttonIconSound) + "_passive");
+			else {
+				actionButtonSprites[0].spriteId = actionButtonSprites[0].GetSpriteIdByName( buttonIconSound+"_passive");
+			}
 		}
 		if(button == actionButtonButtons[2]) {
-			if(!vehicleController.settings.IsJumpEnabled) {
-				vehicleDriverController.Accelerate(false);
+			if(vehicleController.settings.IsJumpEnabled) {
+				actionButtonSprites[2].spriteId = actionButtonSprites[2].GetSpriteIdByName( buttonIconJump+"_passive");
 			}
-			actionButtonSprites[2].spriteId = actionButtonSprites[2].GetSpriteIdByName((vehicleController.settings.IsJumpEnabled ? buttonIconJump : buttonIconDrive) + "_passive");
+			else {
+				vehicleDriverController.Accelerate(false);
+				actionButtonSprites[2].spriteId = actionButtonSprites[2].GetSpriteIdByName( buttonIconDrive+"_passive");
+			}
 		}
 	}
 	

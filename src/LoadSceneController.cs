@@ -25,8 +25,8 @@ public class LoadSceneController : MonoBehaviour {
 	        yield return null;
 	    }
 		
-		// The menu is loaded additively, so this loader removes itself once loading has finished.
 		(FindObjectOfType(typeof(MenuSceneController)) as MenuSceneController).Init(false);
+		// The menu is loaded additively, so this loader removes itself once loading has finished.
 		Destroy(gameObject);
 	}
 }

@@ -20,8 +20,13 @@ public class TrackDataManager : IDataManager
         }
         else
         {
-            instance = this;
+            instance = null;
         }
+    }
+
+    void Start()
+    {
+        TrackBuilderController.Instance.UpdateTracksAvailability();
     }
 
 
@@ -60,7 +65,6 @@ public class TrackDataManager : IDataManager
         tracks = GetComponentsInChildren<TrackData>(true);
         // Disabled tracks are filtered out here, although IsAvailable also checks the flag.
         RemoveContentLockedContent<TrackData>(ref tracks);
-        TrackBuilderController.Instance.UpdateTracksAvailability();
     }
 
 

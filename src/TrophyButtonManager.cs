@@ -184,8 +184,12 @@ public class TrophyButtonManager : MonoBehaviour
             if (touch.Value.phase == TouchPhase.Began) {
                 touchMoveDist[i] = 0;
                 touchedGameObjects[i] = TouchToRowIndex(touch.Value.position);
-                if (touchedGameObjects[i] == buttonHome) homeButtonSprite.spriteId = homeButtonSprite.GetSpriteIdByName(activeHomeIconName);
-                else if (touchedGameObjects[i] != null) touchedGameObjects[i].GetComponent<TrophyButtonController>().SetAsActive();
+                if (touchedGameObjects[i] == buttonHome) {
+                    homeButtonSprite.spriteId = homeButtonSprite.GetSpriteIdByName(activeHomeIconName);
+                }
+                else if (touchedGameObjects[i] != null) {
+                    touchedGameObjects[i].GetComponent<TrophyButtonController>().SetAsActive();
+                }
             }
             scrollPosition.x += touch.Value.deltaPosition.x;
             touchMoveDist[i] += Mathf.Abs(touch.Value.deltaPosition.x);
@@ -193,8 +197,12 @@ public class TrophyButtonManager : MonoBehaviour
                 CancelPressDownIcons();
                 if (!isTapped && touchMoveDist[i] < 20 && touchedGameObjects[i] != null && touchedGameObjects[i] == TouchToRowIndex(touch.Value.position)) {
                     isTapped = true;
-                    if (touchedGameObjects[i] == buttonHome) trophyMenuController.GoBack();
-                    else PressTrophyButtonController(GetButtonID(touchedGameObjects[i]));
+                    if (touchedGameObjects[i] == buttonHome) {
+                        trophyMenuController.GoBack();
+                    }
+                    else {
+                        PressTrophyButtonController(GetButtonID(touchedGameObjects[i]));
+                    }
                 }
                 touchedGameObjects[i] = null;
             }

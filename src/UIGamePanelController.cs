@@ -78,6 +78,7 @@ public class UIGamePanelController : UILegacyPanelController
 	{
 		isDone = false;
 		DisableButtons();
+		UILegacyCoinRowController.Instance.Init();
 		StartCoroutine(CoInit());
 	}
 	
@@ -177,7 +178,6 @@ public class UIGamePanelController : UILegacyPanelController
 			}
 		}
 
-		UILegacyCoinRowController.Instance.Init();
 		LegacyGameSceneController.Instance.ShowLevelScene(LegacyVehicleController.Instance.gameObject);
 		isDone = true;
 	}

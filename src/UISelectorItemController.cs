@@ -30,9 +30,12 @@ public class UISelectorItemController : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Width is taken from the background's local scale, not from the sprite's pixel size.
+    /// </summary>
     public float Width {
         get {
-            return backgroundSprite.width;
+            return backgroundSprite.transform.localScale.x;
         }
     }
     

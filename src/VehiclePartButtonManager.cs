@@ -292,9 +292,15 @@ public class VehiclePartButtonManager : MonoBehaviour {
 			if(touch.Value.phase == TouchPhase.Began) {
 				touchMoveDist[i] = 0;
 				touchedGameObjects[i] = TouchToRowIndex(touch.Value.position);
-				if(touchedGameObjects[i] == buttonHome) homeButtonSprite.spriteId = homeButtonSprite.GetSpriteIdByName(activeHomeIconName);
-				else if(touchedGameObjects[i] == buttonRemoveBrick) removeBrickButtonSprite.spriteId = removeBrickButtonSprite.GetSpriteIdByName(activeRemoveBrickIconName);
-				else if(touchedGameObjects[i] != null) touchedGameObjects[i].GetComponent<VehiclePartButtonController>().SetAsActive();
+				if(touchedGameObjects[i] == buttonHome) {
+					homeButtonSprite.spriteId = homeButtonSprite.GetSpriteIdByName(activeHomeIconName);
+				}
+				else if(touchedGameObjects[i] == buttonRemoveBrick) {
+					removeBrickButtonSprite.spriteId = removeBrickButtonSprite.GetSpriteIdByName(activeRemoveBrickIconName);
+				}
+				else if(touchedGameObjects[i] != null) {
+					touchedGameObjects[i].GetComponent<VehiclePartButtonController>().SetAsActive();
+				}
 			}
 			scrollPosition.x += touch.Value.deltaPosition.x;
 			touchMoveDist[i] += Mathf.Abs(touch.Value.deltaPosition.x);
@@ -302,9 +308,15 @@ public class VehiclePartButtonManager : MonoBehaviour {
 				CancelPressDownIcons();
 				if(!isTapped && touchMoveDist[i] < 20 && touchedGameObjects[i] != null && touchedGameObjects[i] == TouchToRowIndex(touch.Value.position)) {
 					isTapped = true;
-					if(touchedGameObjects[i] == buttonHome) buildMenuController.GotoMainMenu();
-					else if(touchedGameObjects[i] == buttonRemoveBrick) buildMenuController.RemoveLatestAddedVehicleElement();
-					else PressVehiclePartButton(GetButtonID(touchedGameObjects[i]));
+					if(touchedGameObjects[i] == buttonHome) {
+						buildMenuController.GotoMainMenu();
+					}
+					else if(touchedGameObjects[i] == buttonRemoveBrick) {
+						buildMenuController.RemoveLatestAddedVehicleElement();
+					}
+					else {
+						PressVehiclePartButton(GetButtonID(touchedGameObjects[i]));
+					}
 				}
 				touchedGameObjects[i] = null;
 			}
