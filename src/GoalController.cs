@@ -61,7 +61,7 @@ public class GoalController : MonoBehaviour {
 		if (vehicleDriverController != null)
 		{
 			vehicleDriverController.Activate(false);
-			UIGamePanelController.Instance.DisableButtons();
+			levelSceneController.DisableButtons();
 
 			Invoke("ActivatePresent", 1.2f);
 			

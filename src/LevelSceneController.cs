@@ -15,6 +15,8 @@ public class LevelSceneController : MonoBehaviour {
 	public BoxCollider					ceilingCollider;
 	
 	float 								levelWidth;
+	
+	MenuSceneController					menuSceneController;
 
     public GameObject 					vehicleGameObject;
 
@@ -63,8 +65,13 @@ public class LevelSceneController : MonoBehaviour {
 		vehicleGameObject.transform.localScale = Vector3.one * 0.6f;
 		
 		vehicleGameObject.GetComponent<VehicleDriverController>().Activate(true);
-		actionButtonManager.Init(vehicleGameObject);
-		actionButtonManager.Show();
+		// A level started from the old 3D menu drives with the action buttons; the legacy 2D game
+		// drives with its game panel's buttons.
+		menuSceneController = FindObjectOfType(typeof(MenuSceneController)) as MenuSceneController;
+		if(menuSceneController != null) {
+			actionButtonManager.Init(vehicleGameObject);
+			actionButtonManager.Show();
+		}
 		
 		cameraController.FollowVehicle(vehicleGameObject.transform);
 		
@@ -72,11 +79,27 @@ public class LevelSceneController : MonoBehaviour {
 		FlurryController.Instance.StartDrivingScene(false);
 	}
 
+	public void DisableButtons() {
+		if(menuSceneController != null) {
+			actionButtonManager.Hide(false);
+		}
+		else {
+			UIGamePanelController.Instance.DisableButtons();
+		}
+	}
+
 	public void GotoTrophyScreen() {
-		UIGamePanelController.Instance.DisableButtons();
+		DisableButtons();
 		
 		TrophyDataManager.Instance.UnlockTrophy();	
-		UILegacyManager.ChangePanel(UITrophyMenuPanelController.Instance);
+		if(menuSceneController != null) {
+			// The old 3D menu leaves the level for its trophy menu.
+			CleanUp();
+			menuSceneController.Init(true);
+		}
+		else {
+			UILegacyManager.ChangePanel(UITrophyMenuPanelController.Instance);
+		}
 		
 		// Analytics report coins collected while parts are still locked, or that all parts are
 		// unlocked once they all are.

@@ -109,7 +109,7 @@ public class LegacyGameTests
 		player.Do("release Fly");
 		vehicle.rigidbody.velocity = Vector3.zero;
 		player.Do("drag ActionButton0 ActionButton0");
-		Assert.True(vehicle.rigidbody.velocity.y > 0f);
+		Assert.Equal(Vector3.zero, vehicle.rigidbody.velocity);
 		player.Do("click Action");
 		Assert.True(Playing("sirene"));
 		vehicle.transform.position = new Vector3(30, 2, 0);
@@ -179,7 +179,7 @@ public class LegacyGameTests
 		player.Do("wait 1");
 		Assert.True(trophy.IsElementPlaced(Player.Find("CupBase")));
 		Assert.NotNull(Player.Find("CupTop").GetComponent<iTween>());
-		player.Do("drag CupTop 480,320");
+		player.Do("drag CupTop 100,600");
 		player.Do("wait 1");
 		Assert.False(trophy.IsElementPlaced(Player.Find("CupTop")));
 		player.Do("drag CupTop CupTop(Clone)");

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,8 @@ public class OldMenuTests
 
 	static float MenuX() { return GameObject.Find("MenuScene").transform.position.x; }
 
+	static int[] TrophyIcons() { return Object.FindObjectsOfType<TrophyButtonController>().Select(b => b.iconSprite.spriteId).ToArray(); }
+
 	[Fact]
 	public void MainMenuTapsSlideToTheBuildAndTrophyMenus()
 	{
@@ -30,7 +33,7 @@ public class OldMenuTests
 	}
 
 	[Fact]
-	public void FinishedVehicleStartsTheLevel()
+	public void FinishedVehicleDrivesTheLevelToTheGoalAndItsTrophy()
 	{
 		Player player = Start();
 		Do(player, "tap Play", "wait 1", "drag 700,64 300,64");
@@ -39,7 +42,20 @@ public class OldMenuTests
 		Assert.Null(GameObject.Find("CarBottom(Clone)"));
 		foreach (string part in new[] { "CarBottom", "Wheels", "Chopper", "Flag" })
 			Do(player, "tap PartButton(Clone)", "wait 1", "drag " + part + "(Clone) Vehicle(Clone)", "wait 1");
-		Assert.Equal("Level", LevelSceneController.Instance.vehicleGameObject.transform.parent.name);
+		GameObject vehicle = LevelSceneController.Instance.vehicleGameObject;
+		Assert.Equal("Level", vehicle.transform.parent.name);
+		Do(player, "wait 1.5", "tap ActionButton2");
+		Assert.True(vehicle.rigidbody.velocity.x > 0f);
+		Do(player, "trigger Goal(Clone) Vehicle(Clone)", "wait 1.5");
+		Assert.Equal(-39f, GameObject.Find("ActionButtons").transform.localPosition.y, 3);
+		Assert.True(GameObject.Find("present").GetComponent<AudioSource>().isPlaying);
+		Do(player, "wait 3");
+		Assert.True(vehicle == null);
+		Assert.Equal(-100f, MenuX(), 3);
+		Assert.Equal(new[] { 1, 0 }, TrophyIcons());
+		Do(player, "quit");
+		Do(Play.Start("LoadScene", true), "wait 1", "tap Trophy", "wait 1");
+		Assert.Equal(new[] { 1, 0 }, TrophyIcons());
 	}
 
 	[Fact]

@@ -51,6 +51,7 @@ namespace UnityEngine
 			HasQuit = Application.quitting = false; FrameCount = 0; fixedTime = 0f; building = 0;
 			Time.Reset();
 			Input.Reset();
+			Screen.SetResolution(960, 640, false);
 			PlayerPrefs.Reload();
 		}
 
