@@ -19,12 +19,7 @@ public static partial class Scenes
 
 	static void BuildLegacy()
 	{
-		Add<FlurryController>(Obj("Flurry"));
-		GameObject audio = Obj("AudioManager");
-		AudioManager audioManager = Add<AudioManager>(audio);
-		foreach (string clip in new[] { "button", "drive", "legs", "jump", "horn", "heli", "sirene", "pling", "unlock", "fanfare", "present", "connect", "yaaay", "music" })
-			Set(audioManager, clip, Audio(Obj(clip, audio), clip, 1f, new[] { "drive", "legs", "heli", "sirene", "music" }.Contains(clip)));
-
+		GameObject arrow = LegacyMenuCommon();
 		GameObject buildCamera = Obj("BuildCamera");
 		Add<Camera>(buildCamera, "orthographic", true, "orthographicSize", 10f, "cullingMask", 1 | 1 << LayerMask.NameToLayer("Vehicle Element") | 1 << LayerMask.NameToLayer("Trophy Element"));
 		Add<VehicleBuildCameraController>(buildCamera);
@@ -32,16 +27,11 @@ public static partial class Scenes
 		GameObject present = Obj("Present", buildCamera, 0, 0, 9);
 		Add<tk2dSprite>(Obj("Box", present));
 		Add<OpenPresentScript>(present);
-
-		GameObject arrow = Engine.Prefab("HelpArrow");
-		Add<MeshFilter>(arrow);
-		Add<HelpBuildArrowController>(arrow);
 		Add<VehiclePartLibrary>(Obj("VehiclePartLibrary"),
 			"bottomPrefabs", new[] { Part("CarBottom", VehicleElementType.Bottom, true, 0, 6, arrow), Part("TruckBottom", VehicleElementType.Bottom, false, 0, 6, arrow) },
 			"wheelPrefabs", new[] { Part("Wheels", VehicleElementType.Wheels, true, 6, 0, arrow), Part("Legs", VehicleElementType.Wheels, true, 6, 0, arrow, "isJumpEnabled", true) },
 			"frontPrefabs", new[] { Part("Chopper", VehicleElementType.Front, true, 6, 6, arrow, "isFlyEnabled", true, "isToggleActionEnabled", true) },
 			"backPrefabs", new[] { Part("Flag", VehicleElementType.Back, true, -6, 6, arrow, "endBuildingSpriteName", "building_flag") });
-		Add<TrophyDataManager>(Obj("TrophyDataManager"), "trophyPrefabPath", "LegacyTrophies/", "trophyData", new[] { LegacyTrophyData("Cup", 30), LegacyTrophyData("Star", 60) });
 		Add<GameStatsController>(Obj("GameStats"), "maxCoinsToCollect", 5);
 
 		GameObject item = Engine.Prefab("Item");
@@ -50,6 +40,7 @@ public static partial class Scenes
 
 		GameObject root = Obj("UI Root");
 		Add<UIRoot>(root);
+		UICamera(root);
 		GameObject panels = Obj("Panels", root);
 		Add<UIPanelSlider>(panels);
 		GameObject mainGo = Obj("MainMenu", panels), buildGo = Obj("BuildMenu", panels, 1200), gameGo = Obj("GamePanel", panels, 2400), trophyGo = Obj("TrophyMenu", panels, 3600);
@@ -87,6 +78,22 @@ public static partial class Scenes
 		Add<UIMenuBackgroundRoot>(backgroundRoot);
 	}
 
+	// What both legacy menus hold: analytics, the audio manager and its clips, the legacy trophies' data; returns the
+	// help arrow prefab that their parts point with.
+	static GameObject LegacyMenuCommon()
+	{
+		Add<FlurryController>(Obj("Flurry"));
+		GameObject audio = Obj("AudioManager");
+		AudioManager audioManager = Add<AudioManager>(audio);
+		foreach (string clip in new[] { "button", "drive", "legs", "jump", "horn", "heli", "sirene", "pling", "unlock", "fanfare", "present", "connect", "yaaay", "music" })
+			Set(audioManager, clip, Audio(Obj(clip, audio), clip, 1f, new[] { "drive", "legs", "heli", "sirene", "music" }.Contains(clip)));
+		Add<TrophyDataManager>(Obj("TrophyDataManager"), "trophyPrefabPath", "LegacyTrophies/", "trophyData", new[] { LegacyTrophyData("Cup", 30), LegacyTrophyData("Star", 60) });
+		GameObject arrow = Engine.Prefab("HelpArrow");
+		Add<MeshFilter>(arrow);
+		Add<HelpBuildArrowController>(arrow);
+		return arrow;
+	}
+
 	static void BuildGameScene()
 	{
 		GameObject camera = Obj("GameCamera", null, 0, 0, -10);
@@ -99,7 +106,7 @@ public static partial class Scenes
 		building.AddComponent<MeshFilter>().sharedMesh = Utilities.CreatePlaneMesh(0, 0, 8, 10);
 		Tk2d(building, "building_flag");
 		Add<GoalController>(goal, "goalBuilding", building, "present", Obj("Present", goal, 0, 4), "emitters", new[] { Add<ParticleEmitter>(Obj("Sparkles", goal), "emit", false) });
-		GameObject coin = Engine.Prefab("LegoCoin");
+		GameObject coin = Engine.Prefab("Coin");
 		Add<BoxCollider>(coin);
 		Add<LegoCoinController>(coin, "animSprite", Add<tk2dAnimatedSprite>(coin));
 		LevelBuilderController builder = Add<LevelBuilderController>(Obj("LevelBuilder", level), "startEndTrack", Track("StartEnd"), "trackPrefabs", new[] { Track("Hills"), Track("Bridge") },

@@ -14,24 +14,15 @@ public static partial class Scenes
 	static void BuildMenuScene()
 	{
 		int gui = LayerMask.NameToLayer("GUI");
-		Add<FlurryController>(Obj("Flurry"));
-		GameObject audio = Obj("AudioManager");
-		AudioManager audioManager = Add<AudioManager>(audio);
-		foreach (string clip in new[] { "button", "drive", "legs", "jump", "horn", "heli", "sirene", "pling", "unlock", "fanfare", "present", "connect", "yaaay", "music" })
-			Set(audioManager, clip, Audio(Obj(clip, audio), clip, 1f, new[] { "drive", "legs", "heli", "sirene", "music" }.Contains(clip)));
+		GameObject arrow = LegacyMenuCommon();
 		GameObject buildCamera = Obj("BuildCamera", null, 0, 0, -10);
 		Add<Camera>(buildCamera, "orthographic", true, "orthographicSize", 12f, "cullingMask", 1 << LayerMask.NameToLayer("Vehicle Element") | 1 << LayerMask.NameToLayer("Trophy Element"));
 		Add<VehicleBuildCameraController>(buildCamera);
-
-		GameObject arrow = Engine.Prefab("HelpArrow");
-		Add<MeshFilter>(arrow);
-		Add<HelpBuildArrowController>(arrow);
 		VehiclePartLibrary library = Add<VehiclePartLibrary>(Obj("VehiclePartLibrary"),
 			"bottomPrefabs", new[] { "Car", "Truck", "Bus", "Tractor", "Boat", "Train", "Rocket" }.Select((id, i) => Part(id + "Bottom", VehicleElementType.Bottom, i == 0, 0, 6, arrow)).ToArray(),
 			"wheelPrefabs", new[] { Part("Wheels", VehicleElementType.Wheels, true, 6, 0, arrow) },
 			"frontPrefabs", new[] { Part("Chopper", VehicleElementType.Front, true, 6, 6, arrow) },
 			"backPrefabs", new[] { Part("Flag", VehicleElementType.Back, true, -6, 6, arrow, "endBuildingSpriteName", "building_flag") });
-		Add<TrophyDataManager>(Obj("TrophyDataManager"), "trophyPrefabPath", "LegacyTrophies/", "trophyData", new[] { LegacyTrophyData("Cup", 30), LegacyTrophyData("Star", 60) });
 		GameObject vehicle = LegacyVehicle("Vehicle").gameObject;
 
 		GameObject root = Obj("MenuScene");

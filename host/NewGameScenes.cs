@@ -40,7 +40,7 @@ public static partial class Scenes
 		GameObject panel = Obj("LoadPanel", root);
 		UISprite[] coins = new UISprite[6];
 		for (int i = 0; i < coins.Length; i++) coins[i] = Sprite("coin" + i, panel, -250 + i * 100, -200);
-		Add<UILoadPanelController>(panel, "coinSprites", coins, "legoLogo", Sprite("logo", panel, 0, 100), "juniorsLogo", Sprite("juniors", panel, 0, -50));
+		Add<UILoadPanelController>(panel, "coinSprites", coins, "legoLogo", Sprite("logo", panel, 0, 100), "juniorsLogo", Sprite("subtitle", panel, 0, -50));
 	}
 
 	static void BuildGame()
@@ -88,10 +88,10 @@ public static partial class Scenes
 		GameObject settings = Obj("SettingsPanel", root);
 		UISettingsPanelController settingsPanel = Add<UISettingsPanelController>(settings, "myTweener", Add<UIPopInTweenController>(settings));
 		GameObject terms = Obj("Terms", settings);
-		Set(settingsPanel, "termsTweener", Add<UIPopInTweenController>(terms), "btnCloseTerms", PanelButton("CloseTerms", terms, settingsPanel, "OnButtonPressed", 300, 250),
-			"btnCookies", PanelButton("Cookies", settings, settingsPanel, "OnButtonPressed", -200, 0), "btnPrivacy", PanelButton("Privacy", settings, settingsPanel, "OnButtonPressed", 0, 0),
-			"btnTermsOfUse", PanelButton("TermsOfUse", settings, settingsPanel, "OnButtonPressed", 200, 0), "btnExit", PanelButton("Exit", settings, settingsPanel, "OnButtonPressed", -400, 250),
-			"btnCheat", PanelButton("Cheat", settings, settingsPanel, "OnButtonPressed", 400, -250));
+		Set(settingsPanel, "termsTweener", Add<UIPopInTweenController>(terms), "btnCloseTerms", PanelButton("CloseTerms", terms, settingsPanel, "OnButtonPressed", 320, 180, false),
+			"btnCookies", PanelButton("Cookies", settings, settingsPanel, "OnButtonPressed", -200, 0, false), "btnPrivacy", PanelButton("Privacy", settings, settingsPanel, "OnButtonPressed", 0, 0, false),
+			"btnTermsOfUse", PanelButton("TermsOfUse", settings, settingsPanel, "OnButtonPressed", 200, 0, false), "btnExit", PanelButton("Exit", settings, settingsPanel, "OnButtonPressed", -320, 180, false),
+			"btnCheat", PanelButton("Cheat", settings, settingsPanel, "OnButtonPressed", 320, -180, false));
 		Add<UICheatButton>(settingsPanel.btnCheat);
 
 		AddVehicleBuilderUI(root);
@@ -100,13 +100,13 @@ public static partial class Scenes
 		Add<UIManager>(root, "firstPanel", mainPanel);
 	}
 
-	// A button of a panel: a click sends the panel the message with the button, and it pops in and out.
-	static GameObject PanelButton(string name, GameObject parent, UIPanelController panel, string message, float x, float y)
+	// A button of a panel: a click sends the panel the message with the button, and it pops in and out unless it shows with its panel.
+	static GameObject PanelButton(string name, GameObject parent, UIPanelController panel, string message, float x, float y, bool popIn = true)
 	{
 		GameObject button = Button(name, parent, x, y, 100);
 		Sprite(name.ToLower(), button);
 		Add<UIButtonMessage>(button, "target", panel.gameObject, "functionName", message);
-		Add<UIPopInTweenController>(button);
+		if (popIn) Add<UIPopInTweenController>(button);
 		return button;
 	}
 }

@@ -50,7 +50,8 @@ public class Player
 			case "press":
 			case "release":
 				GameObject target = words.Length > 1 ? Find(string.Join(" ", words.Skip(1))) : null;
-				if (!Touchable(target)) return false;
+				Vector2 point;
+				if (!Touchable(target, out point)) return false;
 				if (words[0] != "release") target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				if (words[0] != "press") target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				if (words[0] == "click") target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -88,24 +89,27 @@ public class Player
 		Frames(1);
 	}
 
-	// The screen point of an object (through the camera that draws its layer), or "x,y" in pixels.
+	// The screen point of an object a finger can reach, or "x,y" in pixels.
 	static bool ScreenPoint(string[] words, int index, out Vector2 point)
 	{
 		point = Vector2.zero;
 		string[] xy = words.Length > index ? words[index].Split(',') : new string[0];
 		float x, y;
 		if (xy.Length == 2 && float.TryParse(xy[0], out x) && float.TryParse(xy[1], out y)) { point = new Vector2(x, y); return true; }
-		GameObject target = xy.Length == 1 ? Find(words[index]) : null;
-		if (target == null) return false;
-		Camera camera = UnityEngine.Object.FindObjectsOfType<Camera>().FirstOrDefault(c => (c.cullingMask & (1 << target.layer)) != 0) ?? Camera.main;
-		point = camera.WorldToScreenPoint(target.transform.position);
-		return true;
+		return xy.Length == 1 && Touchable(Find(words[index]), out point);
 	}
 
-	// An active object whose collider (if any) is on, as NGUI's camera only reaches those.
-	static bool Touchable(GameObject go)
+	// An active object that is not scaled to nothing, whose collider (if any) is on and whose screen point (through
+	// its UI root's camera, or the camera that draws its layer) is on the screen: NGUI's camera and a finger reach only those.
+	static bool Touchable(GameObject go, out Vector2 point)
 	{
-		return go != null && (go.collider == null || go.collider.enabled);
+		point = Vector2.zero;
+		if (go == null || (go.collider != null && !go.collider.enabled) || go.transform.lossyScale.x == 0f || go.transform.lossyScale.y == 0f) return false;
+		UIRoot root = go.GetComponentInParent<UIRoot>();
+		Camera camera = (root != null ? root.GetComponentInChildren<Camera>() : null)
+			?? UnityEngine.Object.FindObjectsOfType<Camera>().FirstOrDefault(c => (c.cullingMask & (1 << go.layer)) != 0) ?? Camera.main;
+		point = camera.WorldToScreenPoint(go.transform.position);
+		return point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height;
 	}
 
 	// The active object of that name, or the one at that path ("Panel/Button"); "name#3" is the third of that name.

@@ -55,9 +55,9 @@ public static partial class Scenes
 		UITrophyPanelController trophyPanel = Add<UITrophyPanelController>(panel);
 
 		GameObject selector = Obj("TrophySelector", panel, 0, -220);
-		UITexture texture = Add<UITexture>(Obj("Background", selector), "width", 960, "height", 220);
+		UITexture texture = Add<UITexture>(Obj("Background", selector), "width", 800, "height", 220);
 		GameObject items = Obj("Items", selector);
-		Add<UIPanel>(items, "baseClipRegion", new Vector4(0, 0, 960, 220));
+		Add<UIPanel>(items, "baseClipRegion", new Vector4(0, 0, 800, 220));
 		Add<UIScrollView>(items);
 		Add<UISelectorController>(selector, "selectorItemPrefab", SelectorItem("TrophyItem"), "backgroundTexture", texture, "itemsParent", items.transform);
 
@@ -67,7 +67,7 @@ public static partial class Scenes
 		Add<UITrophyPartPickerController>(Obj("PartPicker", panel, 480), "root", root.GetComponent<UIRoot>(), "uiCamera", root.GetComponentInChildren<Camera>(),
 			"itemPrefab", slot.GetComponent<UITrophyPartItemController>(), "width", 200f);
 		Set(trophyPanel, "selectorController", selector.GetComponent<UISelectorController>(), "pickerController", panel.GetComponentInChildren<UITrophyPartPickerController>(),
-			"btnHome", PanelButton("Home", panel, trophyPanel, "PressBtn", -400, 250));
+			"btnHome", PanelButton("Home", panel, trophyPanel, "PressBtn", -320, 180));
 	}
 
 	// A trophy's prefab (Resources "Trophies/<id>"): its parts, placeholder meshes on the trophy part layer, stacked.

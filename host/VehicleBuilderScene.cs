@@ -38,18 +38,18 @@ public static partial class Scenes
 	static partial void AddVehicleBuilderUI(GameObject root)
 	{
 		GameObject builder = Obj("VehicleBuilderPanel", root);
-		GameObject selector = Obj("VehiclePartSelector", builder, 0, -250);
+		GameObject selector = Obj("VehiclePartSelector", builder, 0, -165);
 		GameObject items = Obj("Items", selector);
 		Add<UIPanel>(items, "baseClipRegion", new Vector4(0, 0, 800, 150));
 		Add<UIScrollView>(items);
 		UIVehicleBuilderPanelController panel = Add<UIVehicleBuilderPanelController>(builder, "vehiclePartSelector", Add<UISelectorController>(selector,
 			"selectorItemPrefab", SelectorItem("PartItem"), "backgroundTexture", Add<UITexture>(Obj("Background", selector)), "itemsParent", items.transform));
-		Set(panel, "undoTweener", PanelButton("Undo", builder, panel, "OnPressUndo", -400, 250).GetComponent<UIPopInTweenController>());
+		Set(panel, "undoTweener", PanelButton("Undo", builder, panel, "OnPressUndo", -320, 180).GetComponent<UIPopInTweenController>());
 
 		GameObject figureBuilder = Obj("MiniFigureBuilderPanel", root), figureSelector = Obj("MiniFigureSelector", figureBuilder);
 		MiniFigCategory[] categories = { MiniFigCategory.Hat, MiniFigCategory.Head, MiniFigCategory.Body, MiniFigCategory.Legs };
 		UICarouselController[] carousels = categories.Select((c, i) => Carousel(c.ToString(), figureSelector, 200 - i * 130)).ToArray();
-		GameObject continueButton = Button("Continue", figureSelector, 400, -250, 100);
+		GameObject continueButton = Button("Continue", figureSelector, 320, -180, 100);
 		Add<UIButtonMessage>(continueButton, "target", figureSelector, "functionName", "OnPressContinue");
 		Add<UIMiniFigureBuilderPanelController>(figureBuilder, "miniFigureSelectorController", Add<UIMiniFigureSelectorController>(figureSelector,
 			"selectors", carousels, "selectorCategories", categories, "tweenControllers", carousels.Select(c => c.GetComponent<UIPopInTweenController>()).Append(Add<UIPopInTweenController>(continueButton)).ToArray()));

@@ -107,9 +107,7 @@ public class LegacyGameTests
 		player.Do("wait 0.5");
 		Assert.True(vehicle.rigidbody.velocity.y > 0f && Playing("heli"));
 		player.Do("release Fly");
-		vehicle.rigidbody.velocity = Vector3.zero;
-		player.Do("drag ActionButton0 ActionButton0");
-		Assert.Equal(Vector3.zero, vehicle.rigidbody.velocity);
+		Assert.False(player.Do("tap ActionButton0"));
 		player.Do("click Action");
 		Assert.True(Playing("sirene"));
 		vehicle.transform.position = new Vector3(30, 2, 0);

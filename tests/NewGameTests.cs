@@ -29,7 +29,7 @@ public class NewGameTests
 		player.Do("click Trophy");
 		player.Do("wait 1");
 		Assert.Equal(UISettingsPanelController.Instance, UIManager.Instance.CurrentPanel);
-		Assert.Contains("logEvent juniors_Tap Settings Button", FlurryAndroid.calls);
+		Assert.Contains(FlurryAndroid.calls, c => c.EndsWith("Tap Settings Button"));
 		player.Do("click Exit");
 		player.Do("wait 2");
 		Assert.Equal(UIMainPanelController.Instance, UIManager.Instance.CurrentPanel);

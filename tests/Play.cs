@@ -1,6 +1,11 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Play.RemoveSave]
 
 // Starts the game as the host does, with a save file of the test's own.
 public static class Play
@@ -19,5 +24,12 @@ public static class Play
 	public static void Select(string id)
 	{
 		Object.FindObjectsOfType<UISelectorItemController>().First(i => i.Data.ID == id).SendMessage("OnClick");
+	}
+
+	// Removes the test's save file when the test ends.
+	[System.AttributeUsage(System.AttributeTargets.Assembly)]
+	public class RemoveSaveAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+	{
+		public override void After(MethodInfo methodUnderTest) { File.Delete(PlayerPrefs.FilePath); }
 	}
 }

@@ -55,12 +55,6 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 		}
 
-		// Runs frames for the given seconds of real time.
-		public static void Run(float seconds, float dt = 1f / 30f)
-		{
-			for (float t = 0f; t < seconds - 0.0001f && !HasQuit; t += dt) Step(dt);
-		}
-
 		public static void Step(float dt = 1f / 30f)
 		{
 			Time.Advance(dt);
@@ -133,7 +127,6 @@ namespace UnityEngine
 			{
 				foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad)) DestroyNow(go);
 				Time.LevelLoaded();
-				Application.loadedLevelName = name;
 			}
 			Debug.Log("Scene loaded: " + name);
 			building++;

@@ -107,9 +107,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public int particleCount { get; private set; }
-		public void Emit(int count) { particleCount += count; }
-		public void Clear() { particleCount = 0; }
+		public void Emit(int count) { }
+		public void Clear() { }
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}
 

@@ -36,12 +36,10 @@ namespace UnityEngine
 	{
 		internal static bool quitting;
 		public static int targetFrameRate = -1;
-		public static string loadedLevelName { get; internal set; }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel(string name) { Engine.QueueLoad(name, false).progress = 1f; }
-		public static void LoadLevelAdditive(string name) { Engine.QueueLoad(name, true).progress = 1f; }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.QueueLoad(name, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Engine.QueueLoad(name, true); }
 		public static void Quit() { quitting = true; }
