@@ -20,6 +20,16 @@ public static class Play
 		return new Player();
 	}
 
+	// Boots the new game to its main menu and clicks that button there.
+	public static Player FromMainMenu(string button)
+	{
+		Player player = Start("Load");
+		player.Do("wait 5");
+		player.Do("click " + button);
+		player.Do("wait 2");
+		return player;
+	}
+
 	// Clicks the selector item showing that entry (the items share one name).
 	public static void Select(string id)
 	{

@@ -4,19 +4,10 @@ using Xunit;
 
 public class TrophyRoomTests
 {
-	static Player OpenTrophyRoom()
-	{
-		Player player = Play.Start("Load");
-		player.Do("wait 5");
-		player.Do("click Trophy");
-		player.Do("wait 2");
-		return player;
-	}
-
 	[Fact]
 	public void PickedTrophyIsBuiltByDraggingItsPartsAndReturnsToTheList()
 	{
-		Player player = OpenTrophyRoom();
+		Player player = Play.FromMainMenu("Trophy");
 		Assert.Equal(new[] { true, true, false }, Object.FindObjectsOfType<UISelectorItemController>().Select(i => i.Data.IsUnlocked));
 		player.Do("click TrophyItem(Clone)");
 		player.Do("wait 1");
@@ -38,7 +29,7 @@ public class TrophyRoomTests
 	[Fact]
 	public void LockedTrophyCannotBePickedAndHomeReturnsToTheMainPanel()
 	{
-		Player player = OpenTrophyRoom();
+		Player player = Play.FromMainMenu("Trophy");
 		Play.Select("Trophy_3");
 		player.Do("wait 1");
 		Assert.Null(TrophyBuilderController.Instance.GetTrophyController());

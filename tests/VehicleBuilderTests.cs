@@ -18,20 +18,10 @@ public class VehicleBuilderTests
 		player.Do("wait 1");
 	}
 
-	// Boots to the main menu and taps Play.
-	static Player OpenBuilder()
-	{
-		Player player = Play.Start("Load");
-		player.Do("wait 5");
-		player.Do("click Play");
-		player.Do("wait 2");
-		return player;
-	}
-
 	// From the main menu: Play, then the Four body, its wheels and decoration.
 	public static Player BuildVehicle()
 	{
-		Player player = OpenBuilder();
+		Player player = Play.FromMainMenu("Play");
 		Choose(player, "Body_Four2");
 		Assert.Empty(VehicleController.Instance.GetPartIDs());
 		Attach(player, "Body_Four", "Top");
@@ -57,7 +47,7 @@ public class VehicleBuilderTests
 	[Fact]
 	public void UndoRemovesThePartBeingAttachedThenTheLastAttached()
 	{
-		Player player = OpenBuilder();
+		Player player = Play.FromMainMenu("Play");
 		Attach(player, "Body_Four", "Top");
 		Choose(player, "Wheels_Four");
 		player.Do("click Undo");
