@@ -61,6 +61,9 @@ public class Player
 				GameObject other = words.Length == 3 ? Find(words[2]) : null;
 				target = words.Length == 3 ? Find(words[1]) : null;
 				if (target == null || other == null) return false;
+				// Physics would have brought the body into the trigger.
+				Rigidbody body = other.GetComponentInParent<Rigidbody>();
+				if (body != null) body.transform.position = target.transform.position;
 				target.SendMessage("OnTriggerEnter", other.collider, SendMessageOptions.DontRequireReceiver);
 				other.SendMessage("OnTriggerEnter", target.collider, SendMessageOptions.DontRequireReceiver);
 				Frames(1);

@@ -26,6 +26,8 @@ public class CoinTests
 		Assert.Null(Player.Find("UnlockedContent/Wheels_Four2(Clone)"));
 		Assert.Equal(0, LevelStatsController.Instance.Points);
 		Assert.All(Player.Find("CoinPanel").GetComponentsInChildren<UICoinController>(), c => Assert.Equal("point_empty", c.GetComponent<UISprite>().spriteName));
+		// The car's search along the course catches up with the last coin.
+		player.Do("wait 5");
 		player.Do("press DriveButton(Clone)");
 		Assert.True(VehicleHandlingController.Instance.WheelController.FrontWheelColliders[0].motorTorque > 0f);
 	}
@@ -48,6 +50,7 @@ public class CoinTests
 		player.Do("wait 1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(GeneralDataManager.Instance.NumCoins, LevelStatsController.Instance.Points);
+		player.Do("wait 5");
 		player.Do("press DriveButton(Clone)");
 		Assert.True(VehicleHandlingController.Instance.WheelController.FrontWheelColliders[0].motorTorque > 0f);
 	}

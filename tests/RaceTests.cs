@@ -41,10 +41,9 @@ public class RaceTests
 	public void StopTriggerStopsTheCarUntilItsHighlightedLeverIsTappedWhichGivesCoins()
 	{
 		Player player = StartRace();
-		// Physics is not simulated: the car is put at the gate, and its search along the course catches up.
-		VehicleController.Instance.transform.position = Player.Find("StopTrigger").transform.position;
-		player.Do("wait 5");
 		player.Do("trigger StopTrigger Wheels_Four_Front");
+		// The car's search along the course catches up with the gate.
+		player.Do("wait 5");
 		player.Do("press DriveButton(Clone)");
 		player.Do("wait 1.5");
 		Assert.Equal(0f, Front.motorTorque);
