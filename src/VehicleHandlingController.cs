@@ -254,15 +254,15 @@ public class VehicleHandlingController : MonoBehaviour
 		// Turn rate is 30°/s when stopped, rising to 60°/s at maximum speed.
 		rigidbody.MoveRotation(Quaternion.RotateTowards(rigidbody.rotation, Quaternion.Euler(dirEuler), Time.deltaTime * 60 * (0.5f + ((sqrMagnitude / (tempMaximumSpeed * tempMaximumSpeed)) * 0.5f))));
 
-        // Flying vehicles are capped in full 3D. Ground vehicles are capped only horizontally, so
-        // falling speed is unaffected.
+        // Flying vehicles are capped in full 3D. Ground vehicles are capped only when their
+        // horizontal speed passes the maximum, and only horizontally, so falling speed is unaffected.
         if (sqrMagnitude > (tempMaximumSpeed * tempMaximumSpeed))
         {
 			if (flightController != null)
 			{
         		rigidbody.velocity = rigidbody.velocity.normalized * tempMaximumSpeed;
 			}
-			else
+			else if (velocity.sqrMagnitude > (tempMaximumSpeed * tempMaximumSpeed))
 			{
 				Vector3 vel = rigidbody.velocity;
 				vel.y = 0;
@@ -585,6 +585,7 @@ public class VehicleHandlingController : MonoBehaviour
             else if (dir)
             {
                 dir = false;
+                l = r;
             }
             else
             {

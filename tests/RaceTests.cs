@@ -38,6 +38,19 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void AFastFallCapsNoHorizontalSpeedButAFastRunIsCappedAtTopSpeed()
+	{
+		Player player = StartRace();
+		Rigidbody body = VehicleHandlingController.Instance.rigidbody;
+		body.velocity = new Vector3(2, -20, 0);
+		player.Do("wait 0.1");
+		Assert.Equal(2f, body.velocity.x, 3);
+		body.velocity = new Vector3(30, -1, 0);
+		player.Do("wait 0.1");
+		Assert.Equal(15f, body.velocity.x, 3);
+	}
+
+	[Fact]
 	public void StopTriggerStopsTheCarUntilItsHighlightedLeverIsTappedWhichGivesCoins()
 	{
 		Player player = StartRace();
