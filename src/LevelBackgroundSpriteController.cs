@@ -30,9 +30,17 @@ public class LevelBackgroundSpriteController : MonoBehaviour {
 	public void RemoveSprites()
 	{
 		// DestroyImmediate removes the planes at once so that a following Init does not overlap
-		// with them within the same frame.
+		// with them within the same frame. Planes built from textures take their generated mesh
+		// and material copy with them.
 		foreach(GameObject planeGameObject in planeGameObjects)
+		{
+			if (spriteTextureNames.Length > 0)
+			{
+				DestroyImmediate(planeGameObject.GetComponent<MeshFilter>().sharedMesh);
+				DestroyImmediate(planeGameObject.renderer.sharedMaterial);
+			}
 			DestroyImmediate(planeGameObject);
+		}
 	}
 	
 	/// <summary>

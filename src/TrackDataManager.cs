@@ -20,7 +20,7 @@ public class TrackDataManager : IDataManager
         }
         else
         {
-            instance = null;
+            instance = this;
         }
     }
 

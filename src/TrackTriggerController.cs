@@ -12,7 +12,7 @@ public class TrackTriggerController : MonoBehaviour
 	[SerializeField] private string triggerAnimationName = string.Empty;
 	[SerializeField] private bool enableActivatorAfterTimeEnabled;
 	[SerializeField] private bool isContainingRigidbodyEnabled;
-	private bool isContainingRigidbody;
+	private int containedColliderCount;
 
 	[Header("Activator")]
 	[SerializeField] private TrackActivatorController[] activators = new TrackActivatorController[0];
@@ -87,11 +87,11 @@ public class TrackTriggerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Set for any collider, so a non-vehicle collider also counts as containing a body.
+	/// Counts any collider, so a non-vehicle collider also counts as containing a body.
 	/// </summary>
 	private void OnTriggerEnter(Collider collider)
 	{
-		isContainingRigidbody = true;
+		containedColliderCount++;
 
 		if(highlightEnabledOnTriggerEnter)
 		{
@@ -121,7 +121,7 @@ public class TrackTriggerController : MonoBehaviour
 
 	private void OnTriggerExit(Collider collider)
 	{
-		isContainingRigidbody = false;
+		containedColliderCount--;
 	}
 
 	#endregion
@@ -201,7 +201,7 @@ public class TrackTriggerController : MonoBehaviour
 		StopCoroutine("DoAutoEnableAfterTime");
 
 		// In containment mode a click counts only while something is inside the trigger.
-		if(isContainingRigidbodyEnabled && !isContainingRigidbody)
+		if(isContainingRigidbodyEnabled && containedColliderCount == 0)
 		{
 			return;
 		}
@@ -250,9 +250,9 @@ public class TrackTriggerController : MonoBehaviour
 			if(!hasGivenCoins || !onlyGiveCoinsOnce)
 			{
 				hasGivenCoins = true;
-				// Can be reached with a null activator from the auto path if no activators are
-				// set.
-				CoinSpawner.Instance.GiveCoin(activator.transform.position, coinCount, 0.25f);
+				// The auto path has no activator when none are set; the coins then come from the
+				// trigger itself.
+				CoinSpawner.Instance.GiveCoin((activator != null ? activator.transform : transform).position, coinCount, 0.25f);
 			}
 		}
 

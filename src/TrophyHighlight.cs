@@ -112,6 +112,7 @@ public class TrophyHighlight : MonoBehaviour
 
         // Counts one showing per Stop, not per Play.
         highlightCount--;
+        isPlayable = (highlightCount != 0);
 
         // Once below zero it is not saved, so the stored value stays at 0 and Awake disables play.
         if(highlightCount < 0)

@@ -23,15 +23,15 @@ public class VehicleLightController : MonoBehaviour {
         if (!isOn) {
             StartCoroutine("CoFlash");
             SoundEffectManager.Instance.PlaySoundEffect(sound);
+            isOn = true;
         }
         else {
             StopLights();
         }
-
-        isOn = !isOn;
     }
 
     public void StopLights() {
+        isOn = false;
         StopCoroutine("CoFlash");
         SoundEffectManager.Instance.StopSoundEffect(sound);
         TurnOffLigths();
