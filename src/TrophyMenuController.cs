@@ -17,7 +17,7 @@ public class TrophyMenuController : MonoBehaviour {
 	}
 	/// <summary>
 	/// Turns on every confetti emitter and returns to the main menu five seconds later through
-	/// GoBack.
+	/// GoBack, unless another menu has taken over by then.
 	/// </summary>
 	public void TrophyCompleted() {
 		foreach (ParticleEmitter _pe in legoConfetties) {
@@ -44,11 +44,12 @@ public class TrophyMenuController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Called when another menu takes over this one. It hides and stops the confetti, then clears
-	/// the built trophy and the buttons.
+	/// Called when another menu takes over this one. It cancels the delayed GoBack, hides and stops
+	/// the confetti, then clears the built trophy and the buttons.
 	/// </summary>
 	public void CleanUp() {
 		Debug.Log("Clean up trophies");
+		CancelInvoke("GoBack");
 		foreach (ParticleEmitter _pe in legoConfetties) {
 			_pe.renderer.enabled = false;
 		}

@@ -21,6 +21,15 @@ public class NewGameTests
 	}
 
 	[Fact]
+	public void LoadScreenLightsCoinsWhileTheGameLoads()
+	{
+		Player player = Play.Start("Load");
+		UISprite coin = Player.Find("coin0").GetComponent<UISprite>();
+		player.Do("wait 5");
+		Assert.True(coin.enabled);
+	}
+
+	[Fact]
 	public void MainMenuButtonsChangePanelOneAtATime()
 	{
 		Player player = Play.Start("Load");

@@ -58,16 +58,31 @@ public class OldMenuTests
 		Assert.Equal(new[] { 1, 0 }, TrophyIcons());
 	}
 
-	[Fact]
-	public void BuiltTrophyPlaysConfettiAndGoesBack()
+	// Opens the trophy menu with the cup unlocked and builds the cup there.
+	static Player BuildCup()
 	{
 		Player player = Start(true);
 		Do(player, "tap Trophy", "wait 1", "tap TrophyButton(Clone)", "wait 2.5", "drag CupBase CupBase(Clone)", "wait 0.1", "drag CupTop CupTop(Clone)", "wait 0.5");
+		return player;
+	}
+
+	[Fact]
+	public void BuiltTrophyPlaysConfettiAndGoesBack()
+	{
+		Player player = BuildCup();
 		ParticleEmitter confetti = GameObject.Find("Confetti").GetComponent<ParticleEmitter>();
 		Assert.True(confetti.emit);
 		Do(player, "wait 5.5");
 		Assert.Equal(0f, MenuX(), 3);
 		Assert.False(confetti.emit);
+	}
+
+	[Fact]
+	public void MenuLeftBeforeTheBuiltTrophyGoesBackStaysOpen()
+	{
+		Player player = BuildCup();
+		Do(player, "tap MenuScene/TrophyMenu/Home", "wait 1", "tap Play", "wait 5");
+		Assert.Equal(-50f, MenuX(), 3);
 	}
 
 	[Fact]
