@@ -15,7 +15,9 @@ public class BackgroundSpriteController : MonoBehaviour {
 	}
 	
 	public void Init() {		
-		// The plane is 32x24 world units and centred on the object.
+		// The plane is 32x24 world units and centred on the object. It replaces the last Init's
+		// plane, which is destroyed.
+		Destroy(GetComponent<MeshFilter>().mesh);
 		GetComponent<MeshFilter>().mesh = Utilities.CreatePlaneMesh(32, 24);
 		renderer.material = Resources.Load("MenuBackgrounds/" + materialName, typeof(Material)) as Material;
 		

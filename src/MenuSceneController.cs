@@ -116,6 +116,7 @@ public class MenuSceneController : MonoBehaviour {
 	}
 	
 	void FadeMenuChange(Vector3 newPosition) {
+		isChangeing = true;
 		StartCoroutine(CoFadeMenuChange(newPosition));
 	}
 	

@@ -195,8 +195,9 @@ public class UICoinPanelController : MonoBehaviour
         SoundEffectManager.Instance.PlaySoundEffect(SoundEffectID.Gift);
         particles.Emit(100);
         
-        // Cancels the scale tween that was just started and hides the gift at once; the shine
-        // takes its place.
+        yield return StartCoroutine(FFTools.CoWait(0.3f));
+        
+        // Once the gift's pop has played, hides the gift at once; the shine takes its place.
         Go.killAllTweensWithTarget(giftTransform);
         giftTransform.localScale = new Vector3(0f, 0f, 1f);
         

@@ -29,13 +29,13 @@ public abstract class UILegacyPanelController : MonoBehaviour {
 	}
 	
 	public virtual void DisableButtons() {
-		UIImageButton[] imageButtons = GetComponentsInChildren<UIImageButton>();
+		UIImageButton[] imageButtons = GetComponentsInChildren<UIImageButton>(true);
 		
 		foreach(UIImageButton imageButton in imageButtons) {
 			imageButton.collider.enabled = false;
 		}
 		
-		UIButton[] nguiButtons = GetComponentsInChildren<UIButton>();
+		UIButton[] nguiButtons = GetComponentsInChildren<UIButton>(true);
 		
 		foreach(UIButton nguiButton in nguiButtons) {
 			nguiButton.isEnabled = false;
@@ -43,7 +43,7 @@ public abstract class UILegacyPanelController : MonoBehaviour {
 	}
 
 	public virtual void EnableButtons() {
-		// Includes inactive children, while DisableButtons only reaches active ones.
+		// Includes inactive children, as DisableButtons does.
 		UIImageButton[] imageButtons = GetComponentsInChildren<UIImageButton>(true);
 		
 		foreach(UIImageButton imageButton in imageButtons) {

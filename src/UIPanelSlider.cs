@@ -8,7 +8,10 @@ public class UIPanelSlider: MonoBehaviour {
 		}
 		else {
 			// The slider moves opposite to the panel's offset, so the panel lands at the slider's
-			// origin. For example, a panel at (10, 0) moves the slider to (-10, 0).
+			// origin. For example, a panel at (10, 0) moves the slider to (-10, 0). A slide still
+			// running is stopped first.
+			iTween.Stop(gameObject);
+			StopAllCoroutines();
 			transform.localPosition = -panelTransform.localPosition;
             isDone = true;
 		}

@@ -72,6 +72,7 @@ public class UITweenMoveController : MonoBehaviour
 	{
 		if ( isInited ) {
 			Debug.LogError("Cannot init tween move controller twice");
+			return;
 		}
 		
 		isInited = true;
