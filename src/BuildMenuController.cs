@@ -108,9 +108,10 @@ public class BuildMenuController : MonoBehaviour {
 			Destroy(helpBuildArrow.gameObject);
 
 		// During attachment the part being added is removed and the same category is offered
-		// again. Otherwise the previous category's part is removed and the index steps back, but
-		// not below the first category.
-		if (buildSceneState == BuildSceneState.AttachElement)
+		// again. Otherwise (also once the last part is attached and the game is about to start)
+		// the previous category's part is removed and the index steps back, but not below the
+		// first category.
+		if (buildSceneState == BuildSceneState.AttachElement && currentElementCatID < vehicleElementOrder.Length)
 		{
 			vehicleController.RemoveLastVehicleElement();			
 			ShowVehicleElementButtons(false);

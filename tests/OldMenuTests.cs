@@ -58,6 +58,19 @@ public class OldMenuTests
 		Assert.Equal(new[] { 1, 0 }, TrophyIcons());
 	}
 
+	[Fact]
+	public void RemoveBrickRightAfterTheLastPartTakesItOffAgain()
+	{
+		Player player = Start();
+		Do(player, "tap Play", "wait 1");
+		foreach (string part in new[] { "CarBottom", "Wheels", "Chopper" })
+			Do(player, "tap PartButton(Clone)", "wait 1", "drag " + part + "(Clone) Vehicle(Clone)", "wait 1");
+		Do(player, "tap PartButton(Clone)", "wait 1", "drag Flag(Clone) Vehicle(Clone)", "tap MenuScene/BuildMenu/RemoveBrick", "wait 1");
+		Assert.Null(GameObject.Find("Flag(Clone)"));
+		Do(player, "tap PartButton(Clone)", "wait 1", "drag Flag(Clone) Vehicle(Clone)", "wait 1");
+		Assert.Equal("Level", LevelSceneController.Instance.vehicleGameObject.transform.parent.name);
+	}
+
 	// Opens the trophy menu with the cup unlocked and builds the cup there.
 	static Player BuildCup()
 	{
