@@ -22,8 +22,8 @@ public class MeshCombine : MonoBehaviour {
     private bool discardDontMeshCombineObjects;
 
     /// <summary>
-    /// Holds the meshes this component created; they are destroyed on OnDestroy and before any
-    /// recombine.
+    /// Holds the meshes this component created; they and their objects are destroyed on OnDestroy
+    /// and before any recombine.
     /// </summary>
     private MeshFilter[] combinedObjects = new MeshFilter[0];
 
@@ -36,6 +36,7 @@ public class MeshCombine : MonoBehaviour {
     private void OnDestroy() {
         for (int i = 0; i < combinedObjects.Length; i++) {
             Destroy(combinedObjects[i].sharedMesh);
+            Destroy(combinedObjects[i].gameObject);
         }
     }
 
@@ -51,8 +52,8 @@ public class MeshCombine : MonoBehaviour {
         this.discardDontMeshCombineObjects = discardDontMeshCombineObjects;
 
         if (combinedObjects.Length != 0) {
-            // Reuses OnDestroy only to free the previously combined meshes before building new
-            // ones.
+            // Reuses OnDestroy only to free the previously combined meshes and objects before
+            // building new ones.
             OnDestroy();
         }
         List<MeshFilter> combinable = new List<MeshFilter>();

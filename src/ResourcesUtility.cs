@@ -15,12 +15,16 @@ public static class ResourcesUtility {
     }
 
     /// <summary>
-    /// Unloads every component of type T on obj and its active children.
+    /// Unloads the asset behind every component of type T on obj and its active children: for a
+    /// Renderer its material. UnloadAsset rejects components, so any other type is rejected there.
     /// </summary>
     private static void UnloadT<T>(GameObject obj) where T : Component {
         T[] foo = obj.GetComponentsInChildren<T>();
         for (int i = 0; i < foo.Length; i++) {
-            Resources.UnloadAsset(foo[i]);
+            Object asset = foo[i] is Renderer ? (foo[i] as Renderer).sharedMaterial : (Object)foo[i];
+            if (asset != null) {
+                Resources.UnloadAsset(asset);
+            }
         }
     }
 

@@ -154,9 +154,9 @@ public class UICarouselController : MonoBehaviour {
             selectorItems[i].Init(GetSelectorData(selectorItems[i].Index),itemIconAtlas);
         }
         
-        // Runs for the lifetime of the component; calling Init again starts another loop alongside
-        // any earlier one.
-        StartCoroutine(CoUpdateCarousel());
+        // Runs for the lifetime of the component; calling Init again replaces the earlier loop.
+        StopCoroutine("CoUpdateCarousel");
+        StartCoroutine("CoUpdateCarousel");
     }
     
     private IEnumerator CoUpdateCarousel() {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent(typeof(UIScrollView),typeof(BoxCollider))]
+[RequireComponent(typeof(UIDragScrollView),typeof(BoxCollider))]
 public class UISelectorItemController : MonoBehaviour {
     
     public delegate void EventHandler(UISelectorItemController item);

@@ -80,8 +80,12 @@ public class VehicleCombineMeshController : MonoBehaviour
             if (meshFilter.transform.childCount == 0)
             {
                 // Only leaf objects are destroyed; an object with children stays so its children
-                // keep a parent, and its original mesh is still drawn.
+                // keep a parent, and its original renderer is switched off as its mesh is combined.
                 Destroy(meshFilter.gameObject);
+            }
+            else
+            {
+                meshFilter.renderer.enabled = false;
             }
         }
 
@@ -97,6 +101,7 @@ public class VehicleCombineMeshController : MonoBehaviour
             combinedMeshInstance.transform.parent = transform;
             combinedMeshInstance.transform.localPosition 	= Vector3.zero;
             combinedMeshInstance.transform.localRotation 	= Quaternion.identity;
+            combinedMeshInstance.transform.localScale 		= Vector3.one;
             combinedMeshInstance.renderer.sharedMaterial 	= kvPair.Key;
 			
 			ShadowVariables variables = shadowVariablesByMaterial[kvPair.Key];

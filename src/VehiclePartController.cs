@@ -47,6 +47,8 @@ public class VehiclePartController : MonoBehaviour
 	{
 		for (int j = 0; j < assembly.Length; j++)
 		{
+			if (assembly[j] == null)
+				continue;
 			VehicleSubPartController[] subParts = assembly[j].Parts;
 			for (int i = 0; i < subParts.Length; i++)
 			{
@@ -69,6 +71,8 @@ public class VehiclePartController : MonoBehaviour
 
 		for (int i = 0; i < assembly.Length; i++)
 		{
+			if (assembly[i] == null)
+				continue;
 			VehicleSubPartController[] subParts = assembly[i].Parts;
 			foreach (VehicleSubPartController subPartController in subParts)
 			{
@@ -224,7 +228,7 @@ public class VehiclePartController : MonoBehaviour
 
 	/// <summary>
 	/// Groups sub-parts by AssemblyLayerId into one entry per layer. Example: ids {0,0,2} give
-	/// three entries, with entry 1 left null.
+	/// three entries, with entry 1 left null and skipped by the loops over the layers.
 	/// </summary>
 	private VehiclePartController.VehiclePartAssembly[] GetAssemblyArray()
 	{
@@ -271,6 +275,8 @@ public class VehiclePartController : MonoBehaviour
 
 		for (int i = 0; i < assembly.Length; i++)
 		{
+			if (assembly[i] == null)
+				continue;
 			for (int j = 0; j < assembly[i].Parts.Length; j++)
 			{
 				// Parts stay hidden until their layer is reached in CoInit.

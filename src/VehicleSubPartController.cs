@@ -157,8 +157,6 @@ public class VehicleSubPartController : MonoBehaviour
 		SoundEffectManager.Instance.PlaySoundEffect(SoundEffectID.Assemble);
 
 		transform.localPosition = endPoint;
-		// Collider is disabled before its bounds are read for the effect position.
-		collider.enabled = false;
 		for (int i = 0; i < buildHelperArrows.Length; i++)
 		{
 			Destroy(buildHelperArrows[i].gameObject);
@@ -168,6 +166,9 @@ public class VehicleSubPartController : MonoBehaviour
 		AssembleEffectController poolable = PoolManager.Instance.GetPoolable<AssembleEffectController>();
 		poolable.transform.position = collider.bounds.center;
 		poolable.Init();
+		// Collider is disabled after its bounds are read for the effect position; a disabled
+		// collider's bounds are empty at the origin.
+		collider.enabled = false;
 
 		Vector3 position = VehicleController.Instance.transform.position;
 		// Pushes the whole vehicle half a unit along the part's insert direction, then tweens it

@@ -45,6 +45,39 @@ public class VehicleBuilderTests
 	}
 
 	[Fact]
+	public void AssembleEffectPlaysAtTheAttachedSubPart()
+	{
+		Player player = Play.FromMainMenu("Play");
+		Choose(player, "Body_Four");
+		player.Do("drag Body_Four_Top Body_Four(Clone)");
+		player.Do("wait 0.5");
+		Vector3 effect = Object.FindObjectsOfType<AssembleEffectController>().Single(e => !e.isInPool).transform.position;
+		Assert.Equal(0f, (effect - Player.Find("Body_Four_Top").transform.position).magnitude, 3);
+	}
+
+	[Fact]
+	public void SubPartsOfALaterAssemblyLayerComeInWhenALayerIdIsSkipped()
+	{
+		Player player = Play.FromMainMenu("Play");
+		GameObject prefab = (GameObject)Resources.Load("Vehicles/Body_Four");
+		Build.Set(prefab.GetComponentsInChildren<VehicleSubPartController>(true).Single(), "_assemblyLayerId", 1);
+		Build.Set(prefab.GetComponent<VehiclePartController>(), "assemblyRotations", new VehicleRotationController.VehicleRotationType[2]);
+		Attach(player, "Body_Four", "Top");
+		Assert.All(Object.FindObjectsOfType<UISelectorItemController>(), i => Assert.StartsWith("Wheels", i.Data.ID));
+	}
+
+	[Fact]
+	public void CombinedMeshOfAScaledVehicleKeepsItsScale()
+	{
+		Player player = Play.FromMainMenu("Play");
+		VehicleController.Instance.transform.localScale = Vector3.one * 2f;
+		Attach(player, "Body_Four", "Top");
+		Attach(player, "Wheels_Four", "Front", "Back");
+		Attach(player, "Decoration_Four", "Top");
+		Assert.Equal(Vector3.one, Player.Find("Rotater/Combined").transform.localScale);
+	}
+
+	[Fact]
 	public void UndoRemovesThePartBeingAttachedThenTheLastAttached()
 	{
 		Player player = Play.FromMainMenu("Play");

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (written for this project from its callers): UIRoot, UIPanel, UIScrollView, SpringPanel.
+// Stand-in for NGUI (written for this project from its callers): UIRoot, UIPanel, UIScrollView, UIDragScrollView, SpringPanel.
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
@@ -31,6 +31,9 @@ public class UIScrollView : MonoBehaviour
 		p.clipOffset = Vector2.zero;
 	}
 }
+
+// Forwards the drags on its object to the scroll view above it; the host sends no NGUI drags, so it holds nothing.
+public class UIDragScrollView : MonoBehaviour { }
 
 // Springs a panel's local position to a target (time-scale independent); the clip region stays in place on screen.
 public class SpringPanel : MonoBehaviour
