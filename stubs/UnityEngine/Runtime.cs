@@ -58,11 +58,7 @@ namespace UnityEngine
 			return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-		// Only an asset itself can be unloaded, as in Unity.
-		public static void UnloadAsset(Object asset)
-		{
-			if (asset is Component || asset is GameObject) Debug.LogError("UnloadAsset may only be used on individual assets and can not be used on GameObject's / Components or AssetBundles");
-		}
+		public static void UnloadAsset(Object asset) { }
 	}
 
 	public static class PlayerPrefs
