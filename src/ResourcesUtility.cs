@@ -19,9 +19,9 @@ public static class ResourcesUtility {
     /// Renderer its material. UnloadAsset rejects components, so any other type is rejected there.
     /// </summary>
     private static void UnloadT<T>(GameObject obj) where T : Component {
-        T[] foo = obj.GetComponentsInChildren<T>();
-        for (int i = 0; i < foo.Length; i++) {
-            Object asset = foo[i] is Renderer ? (foo[i] as Renderer).sharedMaterial : (Object)foo[i];
+        T[] components = obj.GetComponentsInChildren<T>();
+        for (int i = 0; i < components.Length; i++) {
+            Object asset = components[i] is Renderer ? (components[i] as Renderer).sharedMaterial : (Object)components[i];
             if (asset != null) {
                 Resources.UnloadAsset(asset);
             }
@@ -29,9 +29,9 @@ public static class ResourcesUtility {
     }
 
     private static void UnloadMeshes(GameObject obj) {
-        MeshFilter[] foo = obj.GetComponentsInChildren<MeshFilter>();
-        for (int i = 0; i < foo.Length; i++) {
-            Mesh mesh = foo[i].sharedMesh;
+        MeshFilter[] meshFilters = obj.GetComponentsInChildren<MeshFilter>();
+        for (int i = 0; i < meshFilters.Length; i++) {
+            Mesh mesh = meshFilters[i].sharedMesh;
             if (mesh != null) {
                 Resources.UnloadAsset(mesh);
             }
