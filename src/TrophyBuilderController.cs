@@ -56,10 +56,10 @@ public class TrophyBuilderController : MonoBehaviour
 
 		// Create new trophy action script
 		GameObject original = (GameObject)data.Load();
-		GameObject tempObj = (GameObject)Object.Instantiate(original);
-		trophyController = tempObj.GetComponent<TrophyController>();
+		GameObject trophyObject = (GameObject)Object.Instantiate(original);
+		trophyController = trophyObject.GetComponent<TrophyController>();
 
-		MaterialSubstituter.Instance.Substitute(tempObj);
+		MaterialSubstituter.Instance.Substitute(trophyObject);
 
 		trophyController.transform.parent = transform;
 		// Takes its local position from the prefab, now relative to this builder.
@@ -68,11 +68,11 @@ public class TrophyBuilderController : MonoBehaviour
 
 		trophyController.Init(colorableMaterial, trophyCamera);
 
-		List<TrophyPartController> temp = new List<TrophyPartController>(trophyController.Parts);
+		List<TrophyPartController> shuffledParts = new List<TrophyPartController>(trophyController.Parts);
 		// The picker gets the parts in random order, while the trophy keeps its own order.
-		FFTools.Shuffle(temp);
+		FFTools.Shuffle(shuffledParts);
 
-		UITrophyPanelController.Instance.PickerController.Init(trophyCamera, temp.ToArray());
+		UITrophyPanelController.Instance.PickerController.Init(trophyCamera, shuffledParts.ToArray());
 	}
 
 	/// <summary>
