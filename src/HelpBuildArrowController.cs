@@ -85,7 +85,7 @@ public class HelpBuildArrowController : MonoBehaviour {
 	/// The plane mesh.
 	/// </returns>
 	private Mesh CreatePlaneMesh() {
-		Mesh temp = new Mesh();
+		Mesh mesh = new Mesh();
 		Vector3[] vertices = {
 		    new Vector3 (0.5f, 1f, 0),
 		    new Vector3 (0.5f, 0f, 0),
@@ -102,10 +102,10 @@ public class HelpBuildArrowController : MonoBehaviour {
 		
 		// Two triangles share the 2 to 1 edge and make one quad whose base sits at the origin.
 		int[] triangles = new int[] { 0, 1, 2, 2, 1, 3 };
-		temp.vertices = vertices;
-		temp.uv = uvs;
-		temp.triangles = triangles;
-		return temp;
+		mesh.vertices = vertices;
+		mesh.uv = uvs;
+		mesh.triangles = triangles;
+		return mesh;
 	}
 	
 	
