@@ -9,9 +9,9 @@ public class UIDragPanelFixController : MonoBehaviour {
 		if(!Utilities.IsIpad())
 		{
 			UIPanel scrollingPanel = GetComponent<UIPanel>();
-			Vector4 temp = scrollingPanel.baseClipRegion;
-			temp.z = 1024;
-			scrollingPanel.baseClipRegion = temp;
+			Vector4 clipRegion = scrollingPanel.baseClipRegion;
+			clipRegion.z = 1024;
+			scrollingPanel.baseClipRegion = clipRegion;
 		}
 	}
 }
