@@ -72,8 +72,8 @@ public class LegacyVehicleController : MonoBehaviour
 			break;
 		}
 		
-		Dictionary<string, string> myDictionary = new Dictionary<string, string>(){{type, vehicleElementController.vehicleElementID}};
-		FlurryController.Instance.AddVehicleElement(myDictionary,false);
+		Dictionary<string, string> flurryParams = new Dictionary<string, string>(){{type, vehicleElementController.vehicleElementID}};
+		FlurryController.Instance.AddVehicleElement(flurryParams,false);
 	}
 	
 	public void PartsAttached()
