@@ -146,8 +146,7 @@ public class VehicleBuilderController : MonoBehaviour {
                 CameraController.Instance.SetCameraMode(CameraMode.CarCloseUpLargeDecoration);
             }
         }
-        VehiclePartData[] foo = VehiclePartDataManager.Instance.GetParts(category, chasisType);
-        vehiclePartSelector.Init(foo);
+        vehiclePartSelector.Init(VehiclePartDataManager.Instance.GetParts(category, chasisType));
         state = VehicleBuilderController.VehicleBuildState.ChoosePart;
     }
 
