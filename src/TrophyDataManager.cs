@@ -171,17 +171,17 @@ public class TrophyDataManager : MonoBehaviour {
 	/// Unlocks the first locked trophy, or picks a random trophy when all are unlocked.
 	/// </summary>
 	public void UnlockTrophy() {
-		ArrayList lockedVehicleElementList = new ArrayList();
+		ArrayList lockedTrophyList = new ArrayList();
 		foreach(TrophyData trophyItem in trophyData) {
 			if(!trophyItem.IsUnlocked) {
-				lockedVehicleElementList.Add(trophyItem);
+				lockedTrophyList.Add(trophyItem);
 			}
 		}
 		int chosenTrophy = -1;
 		// Always unlocks the first locked trophy in array order, so unlocks follow a fixed order.
-		if(lockedVehicleElementList.Count > 0) {			
+		if(lockedTrophyList.Count > 0) {			
 			chosenTrophy = 0;
-			TrophyData trophyItem = lockedVehicleElementList[chosenTrophy] as TrophyData;
+			TrophyData trophyItem = lockedTrophyList[chosenTrophy] as TrophyData;
 			trophyItem.Unlock ();
 			unlockedTrophy = GetTrophyPrefab(trophyItem);
 		}
