@@ -80,17 +80,17 @@ public class TrackBuilderController : MonoBehaviour
 	public void UpdateTracksAvailability()
 	{
 		// Update paths available
-		ArrayList tempList = new ArrayList();
+		ArrayList availableTracks = new ArrayList();
 		for(int i = 0; i < trackPartPrefabs.Length; i++)
 		{
 			if(TrackDataManager.Instance.IsAvailable(trackPartPrefabs[i]))
 			{
-				tempList.Add(trackPartPrefabs[i]);
+				availableTracks.Add(trackPartPrefabs[i]);
 			}
 		}
 		// Replaces the prefab list for good, so pieces dropped here are gone from every later
 		// course too.
-		trackPartPrefabs = (TrackController[])tempList.ToArray(typeof(TrackController));
+		trackPartPrefabs = (TrackController[])availableTracks.ToArray(typeof(TrackController));
 
 		Resources.UnloadUnusedAssets();
 
@@ -151,16 +151,16 @@ public class TrackBuilderController : MonoBehaviour
 		for(int i = 0; i < allowedTracks.Length; i++)
 		{
 			// Setup track controller
-			TrackController instance = (TrackController)Object.Instantiate(allowedTracks[i]);
-			instance.transform.parent = transform;
-			instance.transform.localPosition = Vector3.right * nextPosition;
+			TrackController track = (TrackController)Object.Instantiate(allowedTracks[i]);
+			track.transform.parent = transform;
+			track.transform.localPosition = Vector3.right * nextPosition;
 			// Each piece is 50 units per length unit, pulled back 0.05 so neighbours overlap
 			// slightly; two single pieces start at 0 and 49.95.
-			nextPosition += instance.GetTrackLength() - 0.05f;
+			nextPosition += track.GetTrackLength() - 0.05f;
 
-			middleground.Create(instance);
+			middleground.Create(track);
 
-			trackParts[i] = instance;
+			trackParts[i] = track;
 		}
 
 		// Instantiate background
@@ -169,11 +169,11 @@ public class TrackBuilderController : MonoBehaviour
 		backgroundParentObj.transform.localRotation = Quaternion.identity;
 		backgroundParentObj.transform.localPosition = new Vector3(-50, -75, 200);
 
-		GameObject tempBackground0 = (GameObject)Object.Instantiate(backgroundPrefab);
-		tempBackground0.transform.parent = backgroundParentObj.transform;
-		tempBackground0.transform.localPosition = new Vector3(-100, 0, 0);
+		GameObject background = (GameObject)Object.Instantiate(backgroundPrefab);
+		background.transform.parent = backgroundParentObj.transform;
+		background.transform.localPosition = new Vector3(-100, 0, 0);
 
-		backgrounds = new GameObject[] { tempBackground0 };
+		backgrounds = new GameObject[] { background };
 
 		// Instantiate spline
 		List<Vector3> nodeList = new List<Vector3>();
@@ -205,10 +205,10 @@ public class TrackBuilderController : MonoBehaviour
 		result.Add(startTrackPrefab);
 		for(int i = 0; i < trackPartPrefabs.Length; i++)
 		{
-			TrackController temp = trackPartPrefabs[i];
-			if(temp.ChasisTypesAllowed.ContainsMask(type))
+			TrackController trackPrefab = trackPartPrefabs[i];
+			if(trackPrefab.ChasisTypesAllowed.ContainsMask(type))
 			{
-				result.Add(temp);
+				result.Add(trackPrefab);
 			}
 		}
 		result.Add(endTrackPrefab);
@@ -264,10 +264,10 @@ public class TrackBuilderController : MonoBehaviour
 
 		for(int i = 0; i < trackPrefabList.Length; i++)
 		{
-			TrackController temp = trackPrefabList[i];
-			length += temp.TrackLength;
+			TrackController trackPrefab = trackPrefabList[i];
+			length += trackPrefab.TrackLength;
 
-			if(temp.TrackLength == 2)
+			if(trackPrefab.TrackLength == 2)
 			{
 				doubleTracks++;
 			}
@@ -282,8 +282,8 @@ public class TrackBuilderController : MonoBehaviour
 
 			for(int i = resultList.Count - 1; i >= 0; i--)
 			{
-				TrackController temp = (TrackController)resultList[i];
-				if(temp.TrackLength != 2)
+				TrackController trackPrefab = (TrackController)resultList[i];
+				if(trackPrefab.TrackLength != 2)
 				{
 					continue;
 				}

@@ -46,15 +46,15 @@ public class TrackController : MonoBehaviour
 	{
 		// Includes nodeParent itself, which is skipped below; nodes are ordered by name, so names
 		// must sort in driving order.
-		List<Transform> temp = new List<Transform>(nodeParent.GetComponentsInChildren<Transform>(true));
-		temp.Sort((Transform x, Transform y) => x.name.CompareTo(y.name));
+		List<Transform> nodes = new List<Transform>(nodeParent.GetComponentsInChildren<Transform>(true));
+		nodes.Sort((Transform x, Transform y) => x.name.CompareTo(y.name));
 
 		List<Vector3> transformList = new List<Vector3>();
-		for(int i = 0; i < temp.Count; i++)
+		for(int i = 0; i < nodes.Count; i++)
 		{
-			if(temp[i] != nodeParent)
+			if(nodes[i] != nodeParent)
 			{
-				transformList.Add(temp[i].position);
+				transformList.Add(nodes[i].position);
 			}
 		}
 

@@ -16,15 +16,15 @@ public class TrackMiddleground : MonoBehaviour
 
 	public void Create(TrackController track)
 	{
-		foreach(TrackMiddlegroundController t in track.GetComponentsInChildren<TrackMiddlegroundController>())
+		foreach(TrackMiddlegroundController tileMarker in track.GetComponentsInChildren<TrackMiddlegroundController>())
 		{
-			if(t.IsRiverTile)
+			if(tileMarker.IsRiverTile)
 			{
-				AddTile(t.transform, middleGroundRivers);
+				AddTile(tileMarker.transform, middleGroundRivers);
 			}
 			else
 			{
-				AddTile(t.transform, middleGrounds);
+				AddTile(tileMarker.transform, middleGrounds);
 			}
 		}
 	}
@@ -33,27 +33,27 @@ public class TrackMiddleground : MonoBehaviour
 
 	#region Hidden Methods
 
-	private void AddTile(Transform t, GameObject[] objs)
+	private void AddTile(Transform parent, GameObject[] tilePrefabs)
 	{
-		GameObject instance = null;
+		GameObject tilePrefab = null;
 
 		// Up to four tries to avoid the tile used just before; after that a repeat is kept.
 		for(int i = 0; i < 4; i++)
 		{
-			instance = objs[Random.Range(0, objs.Length)];
-			if(!instance.Equals(last))
+			tilePrefab = tilePrefabs[Random.Range(0, tilePrefabs.Length)];
+			if(!tilePrefab.Equals(last))
 			{
 				break;
 			}
 
 		}
 
-		GameObject temp0 = (GameObject)Object.Instantiate(instance);
-		temp0.transform.parent = t;
-		temp0.transform.localPosition = offset;
-		temp0.transform.localRotation = Quaternion.identity;
+		GameObject tile = (GameObject)Object.Instantiate(tilePrefab);
+		tile.transform.parent = parent;
+		tile.transform.localPosition = offset;
+		tile.transform.localRotation = Quaternion.identity;
 
-		last = instance;
+		last = tilePrefab;
 	}
 
 	#endregion
