@@ -3,15 +3,15 @@ using UnityEngine;
 public static class EChasisTypeExtension {
     public static bool ContainsMask(this EChasisType current, EChasisType compare) {
         // Only the low byte of the value is compared.
-        return ContainsMask((int)(byte)current, (int)(byte)compare);
+        return ContainsMask((int)current, (int)compare);
     }
 
     public static bool ContainsMask(this CoinStructure.SupportedType current, CoinStructure.SupportedType compare) {
-        return ContainsMask((int)(byte)current, (int)(byte)compare);
+        return ContainsMask((int)current, (int)compare);
     }
 
     public static bool ContainsMask(this CoinStructure.SupportedSpread current, CoinStructure.SupportedSpread compare) {
-        return ContainsMask((int)(byte)current, (int)(byte)compare);
+        return ContainsMask((int)current, (int)compare);
     }
 
     /// <summary>
