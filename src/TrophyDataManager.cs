@@ -137,7 +137,7 @@ public class TrophyDataManager : MonoBehaviour {
 		{
 			if( !(trophyData[i].IsUnlocked) )
 			{
-				trophyList.Add( (object)trophyData[i] );
+				trophyList.Add( trophyData[i] );
 			}
 		}
 		return (TrophyData[])trophyList.ToArray( typeof(TrophyData) );
