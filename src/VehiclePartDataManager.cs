@@ -89,8 +89,8 @@ public class VehiclePartDataManager : IDataManager
 
     public VehiclePartData[] GetParts(VehiclePartCategoryData.VehiclePartCategory category)
     {
-        // Casting 0xFF gives a mask with every chassis bit set, as the "any chassis" query.
-        return GetParts(category, (EChasisType) (byte) 0xFF);
+        // All is a mask with every chassis bit set, as the "any chassis" query.
+        return GetParts(category, EChasisType.All);
     }
 
     public VehiclePartData[] GetParts(VehiclePartCategoryData.VehiclePartCategory category, EChasisType chasisType)
@@ -144,7 +144,7 @@ public class VehiclePartDataManager : IDataManager
 
     public VehiclePartData[] GetLockedParts(VehiclePartCategoryData.VehiclePartCategory category)
     {
-        return GetLockedParts(category, (EChasisType) (byte) 0xFF);
+        return GetLockedParts(category, EChasisType.All);
     }
 
     public VehiclePartData[] GetLockedParts(VehiclePartCategoryData.VehiclePartCategory category, EChasisType chasisType)
