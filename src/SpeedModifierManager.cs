@@ -16,18 +16,18 @@ public class SpeedModifierManager : MonoBehaviour
     {
         Instance = this;
 
-        VehicleModifier[] temp = this.GetComponentsInChildren<VehicleModifier>();
-        for (int i = 0; i < temp.Length; i++)
+        VehicleModifier[] vehicleModifiers = this.GetComponentsInChildren<VehicleModifier>();
+        for (int i = 0; i < vehicleModifiers.Length; i++)
         {
             // Dictionary.Add throws on a duplicate Id, so two children sharing an Id stop Awake
             // partway through.
-            modifiers.Add(temp[i].Id, temp[i]);
+            modifiers.Add(vehicleModifiers[i].Id, vehicleModifiers[i]);
         }
 
-        VehicleSpeedModifier[] temp2 = this.GetComponentsInChildren<VehicleSpeedModifier>();
-        for (int i = 0; i < temp2.Length; i++)
+        VehicleSpeedModifier[] vehicleSpeedModifiers = this.GetComponentsInChildren<VehicleSpeedModifier>();
+        for (int i = 0; i < vehicleSpeedModifiers.Length; i++)
         {
-            speedModifiers.Add(temp2[i].Id, temp2[i]);
+            speedModifiers.Add(vehicleSpeedModifiers[i].Id, vehicleSpeedModifiers[i]);
         }
     }
 

@@ -110,10 +110,10 @@ public class VehicleHandlingController : MonoBehaviour
 		
 		rigidbody.mass = modifier.Mass;
 		
-		float tempMaximumSpeed = maxSpeed;
+		float maximumSpeed = maxSpeed;
 		if (speedModifier.MaximumSpeedModifierEnabled)
 		{
-			tempMaximumSpeed = speedModifier.MaximumSpeed;
+			maximumSpeed = speedModifier.MaximumSpeed;
 		}
 		
 		for (int i = 0; i < wheelController.BackWheelColliders.Length; i++)
@@ -159,7 +159,7 @@ public class VehicleHandlingController : MonoBehaviour
 				{
 					// Lift grows with the square of speed: at maximum speed it is upForce*0.5, at
 					// half speed upForce*0.125.
-					rigidbody.AddForce(Vector3.up * (upForce * ((sqrMagnitude / (tempMaximumSpeed * tempMaximumSpeed)) * 0.5f)));
+					rigidbody.AddForce(Vector3.up * (upForce * ((sqrMagnitude / (maximumSpeed * maximumSpeed)) * 0.5f)));
 				}
 				
 				if ( !wheelController.AreWheelsGrounded())
@@ -206,7 +206,7 @@ public class VehicleHandlingController : MonoBehaviour
 				{
 					// Pitches the nose down as speed rises, but only while the roll (z) is within
 					// 15° of level.
-					rigidbody.AddRelativeTorque(new Vector3 (0, 0, -50 * (sqrMagnitude / (tempMaximumSpeed * tempMaximumSpeed))));	
+					rigidbody.AddRelativeTorque(new Vector3 (0, 0, -50 * (sqrMagnitude / (maximumSpeed * maximumSpeed))));	
 				}
 			}
 			
@@ -252,22 +252,22 @@ public class VehicleHandlingController : MonoBehaviour
 		}
 		
 		// Turn rate is 30°/s when stopped, rising to 60°/s at maximum speed.
-		rigidbody.MoveRotation(Quaternion.RotateTowards(rigidbody.rotation, Quaternion.Euler(dirEuler), Time.deltaTime * 60 * (0.5f + ((sqrMagnitude / (tempMaximumSpeed * tempMaximumSpeed)) * 0.5f))));
+		rigidbody.MoveRotation(Quaternion.RotateTowards(rigidbody.rotation, Quaternion.Euler(dirEuler), Time.deltaTime * 60 * (0.5f + ((sqrMagnitude / (maximumSpeed * maximumSpeed)) * 0.5f))));
 
         // Flying vehicles are capped in full 3D. Ground vehicles are capped only when their
         // horizontal speed passes the maximum, and only horizontally, so falling speed is unaffected.
-        if (sqrMagnitude > (tempMaximumSpeed * tempMaximumSpeed))
+        if (sqrMagnitude > (maximumSpeed * maximumSpeed))
         {
 			if (flightController != null)
 			{
-        		rigidbody.velocity = rigidbody.velocity.normalized * tempMaximumSpeed;
+        		rigidbody.velocity = rigidbody.velocity.normalized * maximumSpeed;
 			}
-			else if (velocity.sqrMagnitude > (tempMaximumSpeed * tempMaximumSpeed))
+			else if (velocity.sqrMagnitude > (maximumSpeed * maximumSpeed))
 			{
 				Vector3 vel = rigidbody.velocity;
 				vel.y = 0;
 				vel.Normalize();
-				vel *= tempMaximumSpeed;
+				vel *= maximumSpeed;
 				vel.y = rigidbody.velocity.y;
 				rigidbody.velocity = vel;
 			}
@@ -353,13 +353,13 @@ public class VehicleHandlingController : MonoBehaviour
 		
 		Go.killAllTweensWithTarget(audio);
 		
-		GoTweenConfig config = new GoTweenConfig().floatProp("volume", 1f).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
-		GoTweenConfig config2 = new GoTweenConfig().floatProp("pitch", modifier.Pitch * speedModifier.Pitch).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
+		GoTweenConfig volumeConfig = new GoTweenConfig().floatProp("volume", 1f).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
+		GoTweenConfig pitchConfig = new GoTweenConfig().floatProp("pitch", modifier.Pitch * speedModifier.Pitch).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
 		// reset is false when turbo is toggled, so pitch changes smoothly from its current value.
 		if (reset) audio.pitch = 0.5f;
 		
-		Go.to(audio, 0.2f, config);
-		Go.to(audio, 0.2f, config2);
+		Go.to(audio, 0.2f, volumeConfig);
+		Go.to(audio, 0.2f, pitchConfig);
 	}
 	
 	private void StopAudio()
@@ -368,11 +368,11 @@ public class VehicleHandlingController : MonoBehaviour
 		
 		Go.killAllTweensWithTarget(audio);
 		
-		GoTweenConfig config = new GoTweenConfig().floatProp("volume", 0f).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
-		GoTweenConfig config2 = new GoTweenConfig().floatProp("pitch", 0.3f).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
+		GoTweenConfig volumeConfig = new GoTweenConfig().floatProp("volume", 0f).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
+		GoTweenConfig pitchConfig = new GoTweenConfig().floatProp("pitch", 0.3f).setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
 		
-		Go.to(audio, 0.4f, config);
-		Go.to(audio, 0.4f, config2);
+		Go.to(audio, 0.4f, volumeConfig);
+		Go.to(audio, 0.4f, pitchConfig);
 	}
 	
 	public void StartVehicle()
@@ -560,31 +560,31 @@ public class VehicleHandlingController : MonoBehaviour
         var l = r;
         const float DELTA = 0.001f;
         const float epsilon = 0.05f;
-        var used = transform.position + transform.right * 9f;
-        var dir = true;
+        var target = transform.position + transform.right * 9f;
+        var forward = true;
 
         var lPos = TrackBuilderController.Instance.Spline.getPointOnPath(r);
-		lPos.y = used.y;
+		lPos.y = target.y;
 		
         for (var i = 0; i < 20; i ++)
         {
             // epsilon is compared with a squared distance, so it stops at about 0.22 units.
-            if ( ( lPos - used).sqrMagnitude < epsilon)
+            if ( ( lPos - target).sqrMagnitude < epsilon)
                 break;
 
-            l += dir ? DELTA : -DELTA;
+            l += forward ? DELTA : -DELTA;
             lPos = TrackBuilderController.Instance.Spline.getPointOnPath(l);
-			lPos.y = used.y;
+			lPos.y = target.y;
             var rPos = TrackBuilderController.Instance.Spline.getPointOnPath(r);
-			rPos.y = used.y;
+			rPos.y = target.y;
 
-            if ((lPos - used).sqrMagnitude < (rPos - used).sqrMagnitude)
+            if ((lPos - target).sqrMagnitude < (rPos - target).sqrMagnitude)
             {
                 r = l;
             }
-            else if (dir)
+            else if (forward)
             {
-                dir = false;
+                forward = false;
                 l = r;
             }
             else
