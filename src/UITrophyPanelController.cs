@@ -102,9 +102,9 @@ public class UITrophyPanelController : UIPanelController {
     private void OnItemSelected(ISelectorData data) {
         TrophyBuilderController.Instance.Init((NewTrophyData)data);
         
-        Dictionary<string, string> endParams = new Dictionary<string, string>();
+        Dictionary<string, string> flurryParameters = new Dictionary<string, string>();
         // The trophy ID is logged to Flurry as the build starts.
-        endParams.Add(LEGOFlurryEventNames.TROPHY, ((NewTrophyData)data).ID);
-        FlurryController.Instance.StartTrophyBuilding(endParams,true);
+        flurryParameters.Add(LEGOFlurryEventNames.TROPHY, ((NewTrophyData)data).ID);
+        FlurryController.Instance.StartTrophyBuilding(flurryParameters,true);
     }
 }
