@@ -48,7 +48,7 @@ public class TrophyPartController : MonoBehaviour
         }
     }
 
-    public void SetStartPointPoint(Vector3 worldPosition)
+    public void SetStartPoint(Vector3 worldPosition)
     {
         transform.position = worldPosition;
         transform.position += offset;

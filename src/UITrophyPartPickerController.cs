@@ -40,7 +40,7 @@ public class UITrophyPartPickerController : MonoBehaviour {
             // Projects each part's start point 20 units in front of the trophy camera.
             uiPosition.z = 20.0f;
             Vector3 trophyPosition = trophyCamera.ScreenToWorldPoint(uiPosition);
-            parts[i].SetStartPointPoint(trophyPosition);
+            parts[i].SetStartPoint(trophyPosition);
 
             items[i] = item;
         }
