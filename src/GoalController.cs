@@ -38,12 +38,12 @@ public class GoalController : MonoBehaviour {
 		Utilities.GetAudioManager().PlayPresentSound();
 		EmitParticles(true);
 
-		Hashtable t = new Hashtable();
-		t.Add("position", presentOnScreenPosition);
-		t.Add("time", 1.0f);
-		t.Add("islocal", true);
-		t.Add("easetype", iTween.EaseType.easeOutExpo);
-		iTween.MoveTo(present, t);
+		Hashtable ht = new Hashtable();
+		ht.Add("position", presentOnScreenPosition);
+		ht.Add("time", 1.0f);
+		ht.Add("islocal", true);
+		ht.Add("easetype", iTween.EaseType.easeOutExpo);
+		iTween.MoveTo(present, ht);
 		
 		isTapped = false;
 		// Opens the trophy screen automatically after 3 seconds if the player has not tapped the

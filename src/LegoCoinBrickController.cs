@@ -76,38 +76,38 @@ public class LegoCoinBrickController : MonoBehaviour {
 		// game stays frozen until CleanUpAndResumeGame runs.
 		Time.timeScale = 0;
 		Utilities.GetAudioManager().MuteInUnlock(true);
-		Hashtable ht = new Hashtable();
-		ht.Add("amount", 0.3f);
-		ht.Add("time", 0.3f);
-		ht.Add("ignoretimescale", true);
-		iTween.CameraFadeTo(ht);
+		Hashtable htFade = new Hashtable();
+		htFade.Add("amount", 0.3f);
+		htFade.Add("time", 0.3f);
+		htFade.Add("ignoretimescale", true);
+		iTween.CameraFadeTo(htFade);
 		brickSprite.spriteId = brickSprite.GetSpriteIdByName( filledBrickSpriteName );
 		brickSprite.scale = Vector3.one * 0.5f;
-		Hashtable ht2 = new Hashtable();
-		ht2.Add("ignoretimescale", true);
+		Hashtable htPunch = new Hashtable();
+		htPunch.Add("ignoretimescale", true);
 		// Chains the steps through oncomplete method names on this object, so renaming a step
 		// breaks the chain.
-		ht2.Add("amount", Vector3.one * 0.4f);
-		ht2.Add("time", 0.5f);
-		ht2.Add("oncomplete", "MoveBrickToCenter");
-		iTween.PunchScale(gameObject, ht2);
+		htPunch.Add("amount", Vector3.one * 0.4f);
+		htPunch.Add("time", 0.5f);
+		htPunch.Add("oncomplete", "MoveBrickToCenter");
+		iTween.PunchScale(gameObject, htPunch);
 	}
 	
 	
 	private void MoveBrickToCenter() {
-		Hashtable ht = new Hashtable();
-		ht.Add("ignoretimescale", true);
+		Hashtable htMove = new Hashtable();
+		htMove.Add("ignoretimescale", true);
 		// Moves to half the world height, one unit toward the camera so it draws in front.
-		ht.Add("position", (Vector3.up * (DisplayInfo.worldBorders.height*0.5f)) + (Vector3.back));
-		ht.Add("islocal", true);
-		ht.Add("time", 0.4f);
-		ht.Add("oncomplete", "DelayBounchBrick");
-		iTween.MoveTo(gameObject, ht);
-		Hashtable ht2 = new Hashtable();
-		ht2.Add("ignoretimescale", true);
-		ht2.Add("scale", Vector3.one * 2f);
-		ht2.Add("time", 0.4f);
-		iTween.ScaleTo(gameObject, ht2);
+		htMove.Add("position", (Vector3.up * (DisplayInfo.worldBorders.height*0.5f)) + (Vector3.back));
+		htMove.Add("islocal", true);
+		htMove.Add("time", 0.4f);
+		htMove.Add("oncomplete", "DelayBounchBrick");
+		iTween.MoveTo(gameObject, htMove);
+		Hashtable htScale = new Hashtable();
+		htScale.Add("ignoretimescale", true);
+		htScale.Add("scale", Vector3.one * 2f);
+		htScale.Add("time", 0.4f);
+		iTween.ScaleTo(gameObject, htScale);
 	}
 	
 	
@@ -126,29 +126,29 @@ public class LegoCoinBrickController : MonoBehaviour {
 		Utilities.GetAudioManager().PlayUnlockSound();
 		brickSprite.spriteId = brickSprite.GetSpriteIdByName( openBrickSpriteName );
 		brickSprite.transform.localScale = Vector3.one * 2.5f;
-		Hashtable ht2 = new Hashtable();
-		ht2.Add("ignoretimescale", true);
-		ht2.Add("time", 0.15f);
-		ht2.Add("scale", Vector3.one * 2f);
-		ht2.Add("easetype", iTween.EaseType.linear);
-		iTween.ScaleTo(gameObject, ht2);
-		Hashtable ht = new Hashtable();
-		ht.Add("ignoretimescale", true);
-		ht.Add("amount", Vector3.zero);
-		ht.Add("time", 1.3f);
-		ht.Add("oncomplete", "BounchBrickFadeOut");
-		iTween.MoveBy(gameObject, ht);
+		Hashtable htScale = new Hashtable();
+		htScale.Add("ignoretimescale", true);
+		htScale.Add("time", 0.15f);
+		htScale.Add("scale", Vector3.one * 2f);
+		htScale.Add("easetype", iTween.EaseType.linear);
+		iTween.ScaleTo(gameObject, htScale);
+		Hashtable htDelay = new Hashtable();
+		htDelay.Add("ignoretimescale", true);
+		htDelay.Add("amount", Vector3.zero);
+		htDelay.Add("time", 1.3f);
+		htDelay.Add("oncomplete", "BounchBrickFadeOut");
+		iTween.MoveBy(gameObject, htDelay);
 	}
 	
 	
 	private void BounchBrickFadeOut() {
-		Hashtable ht2 = new Hashtable();
-		ht2.Add("ignoretimescale", true);
-		ht2.Add("time", 0.2f);
-		ht2.Add("scale", Vector3.one * 3f);
-		ht2.Add("easetype", iTween.EaseType.linear);
-		ht2.Add("oncomplete", "ShowNewVehicleElement");
-		iTween.ScaleTo(gameObject, ht2);
+		Hashtable ht = new Hashtable();
+		ht.Add("ignoretimescale", true);
+		ht.Add("time", 0.2f);
+		ht.Add("scale", Vector3.one * 3f);
+		ht.Add("easetype", iTween.EaseType.linear);
+		ht.Add("oncomplete", "ShowNewVehicleElement");
+		iTween.ScaleTo(gameObject, ht);
 	}
 	
 	
@@ -161,19 +161,19 @@ public class LegoCoinBrickController : MonoBehaviour {
 		unlockedVehicleElementSprite.scale = Vector3.one * 1.3f;
 		unlockedVehicleElementSprite.transform.localScale = Vector3.one * 2f;
 		
-		Hashtable ht = new Hashtable();
-		ht.Add("ignoretimescale", true);
-		ht.Add("time", 0.2f);
-		ht.Add("scale", Vector3.one*1f);
-		ht.Add("easetype", iTween.EaseType.linear);
-		iTween.ScaleTo(unlockedVehicleElementSprite.gameObject, ht);
+		Hashtable htScale = new Hashtable();
+		htScale.Add("ignoretimescale", true);
+		htScale.Add("time", 0.2f);
+		htScale.Add("scale", Vector3.one*1f);
+		htScale.Add("easetype", iTween.EaseType.linear);
+		iTween.ScaleTo(unlockedVehicleElementSprite.gameObject, htScale);
 		
-		Hashtable ht2 = new Hashtable();
-		ht2.Add("ignoretimescale", true);
-		ht2.Add("amount", Vector3.zero);
-		ht2.Add("time", 1);
-		ht2.Add("oncomplete", "HideVehicleElement");
-		iTween.MoveBy(gameObject, ht2);
+		Hashtable htDelay = new Hashtable();
+		htDelay.Add("ignoretimescale", true);
+		htDelay.Add("amount", Vector3.zero);
+		htDelay.Add("time", 1);
+		htDelay.Add("oncomplete", "HideVehicleElement");
+		iTween.MoveBy(gameObject, htDelay);
 	}
 	
 	
