@@ -72,10 +72,10 @@ public class CoinSpawner : MonoBehaviour {
 		ArrayList arrayList = new ArrayList();
 		
 		// The amount of time we jump each coin on the curve
-		float coinYStep = 1f / (float)numberOfCoins;
+		float coinTimeStep = 1f / numberOfCoins;
 		
 		// Start at the first coin
-		float time = coinYStep;
+		float time = coinTimeStep;
 		
 		// We need a ray cast that goes up from the curve position so that
 		// we can determine if we are straying from the track.
@@ -137,7 +137,7 @@ public class CoinSpawner : MonoBehaviour {
 				previousSpawner = coinStructure;
 			}
 			// Move time ahead
-			time += coinYStep;
+			time += coinTimeStep;
 		}
 		
 		coins = (CoinController[])arrayList.ToArray(typeof(CoinController));

@@ -18,9 +18,9 @@ public class LegacyCameraController : MonoBehaviour {
 	/// view gives a cap of 90.
 	/// </summary>
 	public void FollowVehicle(Transform vehicleTransform) {
-		GoalController gc = FindObjectOfType(typeof(GoalController)) as GoalController;
+		GoalController goalController = FindObjectOfType(typeof(GoalController)) as GoalController;
 		// DisplayInfo.Init must have run before this, otherwise worldBorders is empty.
-		mostRightPosition = gc.GetRightMostPosition() - (DisplayInfo.worldBorders.width * 0.5f);
+		mostRightPosition = goalController.GetRightMostPosition() - (DisplayInfo.worldBorders.width * 0.5f);
 				
 		this.vehicleTransform = vehicleTransform;
 	}

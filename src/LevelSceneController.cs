@@ -103,14 +103,14 @@ public class LevelSceneController : MonoBehaviour {
 		
 		// Analytics report coins collected while parts are still locked, or that all parts are
 		// unlocked once they all are.
-		Dictionary<string, string> _games = new Dictionary<string, string>();
+		Dictionary<string, string> flurryParameters = new Dictionary<string, string>();
 		if(!VehiclePartLibrary.Instance.IsAllVehicleElementsUnlocked()) {
-			_games.Add(LEGOFlurryEventNames.COINS_COLLECTED, GameStatsController.Instance.CoinsCollected.ToString());
+			flurryParameters.Add(LEGOFlurryEventNames.COINS_COLLECTED, GameStatsController.Instance.CoinsCollected.ToString());
 		}
 		else {
-			_games.Add(LEGOFlurryEventNames.ALL_PARTS_UNLOCKED, LEGOFlurryEventNames.COMPLETE);
+			flurryParameters.Add(LEGOFlurryEventNames.ALL_PARTS_UNLOCKED, LEGOFlurryEventNames.COMPLETE);
 		}
-		FlurryController.Instance.StopDrivingScene(_games, false);
+		FlurryController.Instance.StopDrivingScene(flurryParameters, false);
 	}
 		
 	/// <summary>

@@ -66,16 +66,16 @@ public class UIControlPanelController : MonoBehaviour
 		
 		foreach(VehiclePartController partController in partControllers)
 		{
-			foreach(VehiclePartControlData cd in partController.Controls)
+			foreach(VehiclePartControlData controlData in partController.Controls)
 			{
-				if(cd.Anchor == ControlButtonAnchor.Left)
+				if(controlData.Anchor == ControlButtonAnchor.Left)
 				{
 					// A left-anchored control moves the minifig button to the top so the two do
 					// not overlap.
 					minifigAtTop = true;
 				}
 
-				controls.Add(InitController(cd));
+				controls.Add(InitController(controlData));
 			}
 		}
 
@@ -126,11 +126,11 @@ public class UIControlPanelController : MonoBehaviour
 	
 	private UIControlButtonController GetPrefab(ControlButtonType type)
 	{
-		foreach(UIControlButtonController c in prefabs)
+		foreach(UIControlButtonController prefab in prefabs)
 		{
-			if(c.Type == type)
+			if(prefab.Type == type)
 			{
-				return c;
+				return prefab;
 			}
 		}
 		

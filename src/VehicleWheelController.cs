@@ -32,16 +32,16 @@ public class VehicleWheelController : MonoBehaviour
 		CreateWheelColliders(chasisType);
 	}
 
-	public void RotateWheels(float t)
+	public void RotateWheels(float angle)
 	{
 		for (int i = 0; i < frontWheelTransform.Length; i++)
 		{
-			frontWheelTransform[i].Rotate(Vector3.left * t);
+			frontWheelTransform[i].Rotate(Vector3.left * angle);
 		}
 
 		for (int i = 0; i < backWheelTransforms.Length; i++)
 		{
-			backWheelTransforms[i].Rotate(Vector3.left * t);
+			backWheelTransforms[i].Rotate(Vector3.left * angle);
 		}
 	}
 
