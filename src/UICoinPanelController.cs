@@ -107,18 +107,18 @@ public class UICoinPanelController : MonoBehaviour
                 // Centres each row horizontally; later rows go downward.
                 Vector3 rowPos = new Vector3(-((float)(numCols-1) * 0.5f) * coinDist + col * coinDist, row * -coinDist, 0);
                 
-                UICoinController rowObject = (UICoinController)Instantiate(coinPrefab);
-                rowObject.transform.parent = transform;
-                rowObject.transform.localScale = Vector3.one;
-                rowObject.transform.localPosition = rowPos;
+                UICoinController coin = (UICoinController)Instantiate(coinPrefab);
+                coin.transform.parent = transform;
+                coin.transform.localScale = Vector3.one;
+                coin.transform.localPosition = rowPos;
 
                 int index = col + row * numCols;
-                coins[index] = rowObject;
+                coins[index] = coin;
 
                 // Coins below the current point total start filled, without animation.
                 if(index < LevelStatsController.Instance.Points)
                 {
-                    rowObject.Activate(false);
+                    coin.Activate(false);
                 }
 
                 numLeftToCreate--;
