@@ -380,7 +380,7 @@ public class VehiclePartButtonManager : MonoBehaviour {
 	
 	
 	private GameObject TouchToRowIndex(Vector2 touchPosition) {
-		Ray ray = Camera.main.ScreenPointToRay((Vector3)touchPosition);
+		Ray ray = Camera.main.ScreenPointToRay(touchPosition);
 		RaycastHit hit;
 		if (Physics.Raycast (ray, out hit, float.MaxValue, vehiclePartButtonLayer)) {
 			// Check for remove brick or home
